@@ -1,0 +1,12 @@
+using Communication.Sockets;
+using Communication.Protocol;
+namespace Communication
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using EvbeZo.Packets.Base;
+using EvbeZo.Protocol;
+using Pellato.Helper;
+
+namespace EvbeZo.Packets.UserBahavior
+{
+    public class BEErrorInfoResponse : DCPacketResponse
+    {
+        public BEErrorInfoResponse() : base() { }
+    }
+}

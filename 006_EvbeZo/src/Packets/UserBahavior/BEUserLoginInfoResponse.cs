@@ -1,0 +1,13 @@
+using EvbeZo.Packets.Base;
+using EvbeZo.Protocol;
+using EvbeZo.Utils.Security;
+
+namespace EvbeZo.Packets.UserBahavior
+{
+    /// <summary>
+    /// 上传登录信息后获取的包信息
+    /// </summary>
+    public class BEUserLoginInfoResponse : DCPacketResponse
+    {
+    }
+}

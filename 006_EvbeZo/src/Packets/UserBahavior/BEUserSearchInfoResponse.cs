@@ -1,0 +1,13 @@
+using EvbeZo.Packets.Base;
+using EvbeZo.Protocol;
+using EvbeZo.Utils.Security;
+
+namespace EvbeZo.Packets.UserBahavior
+{
+    /// <summary>
+    /// 上传搜索页信息后获取的信息
+    /// </summary>
+    public class BEUserSearchInfoResponse : DCPacketResponse
+    {
+    }
+}
