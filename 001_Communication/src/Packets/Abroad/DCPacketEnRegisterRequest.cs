@@ -3,13 +3,7 @@ using System.Linq;
 using System.Text;
 using Communication.Packets.Base;
 using Communication.Protocol;
-using Communication.Utils.Encryption;
-using Communication.Utils.Log;
-using Communication.Utils.Memory;
-using Communication.Utils.Net;
-using Communication.Utils.String;
 using Communication.Utils.Security;
-using Communication.Base.Cache;
 
 namespace Communication.Packets.Abroad
 {

@@ -31,10 +31,10 @@ namespace Communication.Packets.Data
             byteList.Add((byte)Language);
             byteList.AddRange((IEnumerable<byte>)Encoding.UTF8.GetBytes(IndexCode));
             byte[] Source = DESUtil.Encrypt(byteList.ToArray(), _EncryptKey);
-            Init(identifer: DCPacket.GetIdentifer(),
-                 command: DCProtocolCommand.GetIndexLocation,
-                 Session: (ushort)1,
-                 reserved: (ushort)0, Data: Source.ToArray());
+            Init(DCPacket.GetIdentifer(),
+                 DCProtocolCommand.GetIndexLocation,
+                 (ushort)1,
+                 (ushort)0, Source.ToArray());
         }
     }
 }

@@ -47,7 +47,7 @@ namespace Communication.Packets.User
         public DCPacketNewLoginResponse(DCResultCode ResultCode,DCUserType UserType)
             : base()
         {
-            byte[] Data = CreateBinaryData(ResultCode,0,UserType,"","","",DCGender.Male,"","","","","","","","","",0,0,"","","","","","","","",new List<DataModels.ProtocolUserRights>());
+            byte[] Data = CreateBinaryData(ResultCode,0,UserType,"","","",DCGender.Male,"","","","","","","","","",0,0,"","","","","","","",new List<DataModels.ProtocolUserRights>());
             this.Init(DCPacket.GetIdentifer(), DCProtocolCommand.NewLogin, 0x01, 0, Data);
         }
         /// <summary>

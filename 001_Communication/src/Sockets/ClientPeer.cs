@@ -5,10 +5,10 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
-using EvbeZo.Protocol;
-using EvbeZo.Packets.Base;
+using Communication.Protocol;
+using Communication.Packets.Base;
 
-namespace EvbeZo.Sockets
+namespace Communication.Sockets
 {
     /// <summary>
     /// TCP/IP 通信的客户端

@@ -7,10 +7,10 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Diagnostics;
-using EvbeZo.Protocol;
-using EvbeZo.Packets.Base;
+using Communication.Protocol;
+using Communication.Packets.Base;
 
-namespace EvbeZo.Sockets
+namespace Communication.Sockets
 {
     /// <summary>
     /// TCP通信连接

@@ -1,7 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
-namespace EvbeZo.Sockets
+namespace Communication.Sockets
 {
     /// <summary>
     /// Socket侦听事件参数
@@ -137,4 +137,9 @@ namespace EvbeZo.Sockets
             set { _DataReceived = value; }
         }//end prop
     }//end class
+    public delegate void SocketConenctedEventHandler(object sender, SocketConnectedEventArgs e);
+    public delegate void SocketDisconnectedEventHandler(object sender, SocketDisconnectedEventArgs e);
+    public delegate void SocketDataReceivedEventHandler(object sender, SocketDataReceivedEventArgs e);
+    public delegate void SocketPacketReceivedEventHandler(object sender, SocketDataReceivedEventArgs e);
+    public delegate void SocketDataSentEventHandler(object sender, SocketDataSentEventArgs e);
 }

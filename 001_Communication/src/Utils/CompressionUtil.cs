@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using System.IO.Compression;
 
-namespace EvbeZo.Utils
+namespace Communication.Utils
 {
     public class CompressionUtil
     {

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using EvbeZo.Protocol;
-using EvbeZo.Packets.Base;
+using Communication.Protocol;
+using Communication.Packets.Base;
 
-namespace EvbeZo.Utils
+namespace Communication.Utils
 {
     /// <summary>
     /// 缓存管理器

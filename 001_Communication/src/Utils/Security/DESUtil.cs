@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
 
-namespace EvbeZo.Utils.Security
+namespace Communication.Utils.Security
 {
   public  class DESUtil
     {
@@ -33,6 +33,8 @@ namespace EvbeZo.Utils.Security
             if (Iv.Length > 8) Iv = Iv.Take(8).ToArray();
             byte[] Rgbkey = new byte[8];
             Array.Copy(Iv, Rgbkey, Iv.Length);
+            // DES refuses weak and semi-weak keys (such as all zeros): both ends use their MD5's first 8 bytes instead
+            if (DES.IsWeakKey(Rgbkey) || DES.IsSemiWeakKey(Rgbkey)) Rgbkey = MD5.Create().ComputeHash(Rgbkey).Take(8).ToArray();
             byte[] encrypted = null;
             using (DES des = new DESCryptoServiceProvider(){Key = Rgbkey,IV = Rgbkey})
             {
@@ -61,6 +63,8 @@ namespace EvbeZo.Utils.Security
             if (Iv.Length > 8) Iv = Iv.Take(8).ToArray();
             byte[] Rgbkey = new byte[8];
             Array.Copy(Iv, Rgbkey, Iv.Length);
+            // DES refuses weak and semi-weak keys (such as all zeros): both ends use their MD5's first 8 bytes instead
+            if (DES.IsWeakKey(Rgbkey) || DES.IsSemiWeakKey(Rgbkey)) Rgbkey = MD5.Create().ComputeHash(Rgbkey).Take(8).ToArray();
             byte[] decrypted = null;
             try
             {

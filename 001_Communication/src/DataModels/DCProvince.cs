@@ -1,0 +1,9 @@
+namespace Communication.DataModels
+{
+    /// <summary>
+    /// 省份
+    /// </summary>
+    public class DCProvince
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Communication.DataModels
+{
+    /// <summary>
+    /// 海关字典版本
+    /// </summary>
+    public class DCScManager
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Communication.DataModels
+{
+    /// <summary>
+    /// 宏观专题
+    /// </summary>
+    public class DCSpecial
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Communication.DataModels
+{
+    /// <summary>
+    /// 钢铁指标数据
+    /// </summary>
+    public class DCSteelIndexData
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Communication.DataModels
+{
+    /// <summary>
+    /// 水运费用
+    /// </summary>
+    public class DCWaterwayExp
+    {
+    }
+}

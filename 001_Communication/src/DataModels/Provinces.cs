@@ -1,0 +1,9 @@
+namespace Communication.DataModels
+{
+    /// <summary>
+    /// 省份集合
+    /// </summary>
+    public class Provinces
+    {
+    }
+}

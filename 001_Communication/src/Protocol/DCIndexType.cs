@@ -1,0 +1,9 @@
+namespace Communication.Protocol
+{
+    /// <summary>
+    /// 指标频度
+    /// </summary>
+    public enum DCIndexType : byte
+    {
+    }
+}
