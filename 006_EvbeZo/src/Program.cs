@@ -3,6 +3,8 @@ using System.Net;
 using EvbeZo.DataModels;
 using EvbeZo.Packets.UserBahavior;
 using EvbeZo.Protocol;
+using Pellato.Helper;
+using Communication.Protocol;
 
 namespace EvbeZo
 {
@@ -44,7 +46,7 @@ namespace EvbeZo
             string result = "";
             try
             {
-                Uri url = new Uri("http://icanhazip.com");
+                Uri url = new Uri(System.Configuration.ConfigurationManager.AppSettings["IPServiceUrl"]);
                 System.Net.WebRequest wr = System.Net.WebRequest.Create(url);
                 System.IO.Stream s = wr.GetResponse().GetResponseStream();
                 System.IO.StreamReader sr = new System.IO.StreamReader(s, System.Text.Encoding.Default);        

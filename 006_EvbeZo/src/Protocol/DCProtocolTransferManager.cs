@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
-using EvbeZo.Packets.Base;
-using EvbeZo.Sockets;
-using EvbeZo.Utils;
+using Communication.Packets.Base;
+using Communication.Sockets;
+using Communication.Utils;
 
 namespace EvbeZo.Protocol
 {

@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using EvbeZo.Protocol;
-using EvbeZo.Utils.Security;
-using EvbeZo.Utils;
-using EvbeZo.Packets.Base;
+using Communication.Protocol;
+using Communication.DataModels;
+using Communication.Utils.Security;
+using Communication.Utils;
+using Communication.Packets.Base;
 using Pellato.Helper;
 using EvbeZo.DataModels;
 

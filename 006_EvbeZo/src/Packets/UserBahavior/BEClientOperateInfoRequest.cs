@@ -2,11 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using EvbeZo.Packets.Base;
+using Communication.Packets.Base;
 using Pellato.Helper;
-using EvbeZo.Utils.Security;
+using Communication.Utils.Security;
 using EvbeZo.DataModels;
 using EvbeZo.Protocol;
+using Communication.Protocol;
 
 namespace EvbeZo.Packets.UserBahavior
 {

@@ -1,4 +1,4 @@
-using EvbeZo.Packets.Base;
+using Communication.Packets.Base;
 using EvbeZo.Protocol;
 using Pellato.Helper;
 

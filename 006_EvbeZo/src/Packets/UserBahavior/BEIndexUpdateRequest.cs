@@ -2,9 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using EvbeZo.Packets.Base;
+using Communication.Packets.Base;
 using EvbeZo.Protocol;
-using EvbeZo.Utils.Security;
+using Communication.Protocol;
+using Communication.Utils.Security;
 
 namespace EvbeZo.Packets.UserBahavior
 {

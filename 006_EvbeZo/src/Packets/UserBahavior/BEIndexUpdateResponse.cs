@@ -1,6 +1,6 @@
-using EvbeZo.Packets.Base;
+using Communication.Packets.Base;
 using EvbeZo.Protocol;
-using EvbeZo.Utils.Security;
+using Communication.Utils.Security;
 
 namespace EvbeZo.Packets.UserBahavior
 {

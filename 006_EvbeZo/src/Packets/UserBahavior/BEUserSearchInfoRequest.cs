@@ -3,9 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using EvbeZo.DataModels;
-using EvbeZo.Packets.Base;
+using Communication.Packets.Base;
 using EvbeZo.Protocol;
-using EvbeZo.Utils.Security;
+using Communication.Protocol;
+using Communication.Utils.Security;
 using Pellato.Helper;
 namespace EvbeZo.Packets.UserBahavior
 {
