@@ -5,5 +5,13 @@ namespace Communication.DataModels
     /// </summary>
     public class DCTrade
     {
+        /// <summary>
+        /// 贸易方式编码
+        /// </summary>
+        public string TradeCode { get; set; }
+        /// <summary>
+        /// 贸易方式名称
+        /// </summary>
+        public string TradeName { get; set; }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using Communication.User;
 using Communication.Packets.Base;
 using Protocol.Models;
 using Communication.Protocol;

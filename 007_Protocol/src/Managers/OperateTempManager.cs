@@ -56,16 +56,11 @@ namespace Protocol.Managers
                 // IsHttp, otherwise a fresh TCP agent with events, bypassing RequestAgentManager.
                 if (CachesClass.LoginInfo == null || CachesClass.LoginInfo.IsHttp)
                 {
-                    response = new HttpRequestAgent().PostRequest(packet.ToBinary(), Consts.TimeoutMilliseconds);
+                    response = new HttpRequestAgentManger().PostRequest(packet.ToBinary(), Consts.TimeoutMilliseconds);
                 }
                 else
                 {
-                    RequestAgent agent = new RequestAgent(Consts.ServerIp, Consts.Port, true);
-                    DCPacket resp = agent.Request(packet, Consts.TimeoutMilliseconds);
-                    if (resp != null)
-                    {
-                        response = resp.ToBinary();
-                    }
+                    response = RequestAgentManager.RequestOverTcp(packet);
                 }
                 // Unlike the other requests, an empty array is not caught here; only null counts
                 // as no response.

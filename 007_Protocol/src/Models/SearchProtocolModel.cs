@@ -1,5 +1,4 @@
 using Communication.DataModels;
-using Communication.Protocol.DataModels;
 using System.Collections.Generic;
 
 namespace Protocol.Models

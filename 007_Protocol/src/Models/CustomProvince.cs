@@ -1,0 +1,9 @@
+namespace Protocol.Models
+{
+    /// <summary>
+    /// 海关省份
+    /// </summary>
+    public class CustomProvince
+    {
+    }
+}
