@@ -1,0 +1,107 @@
+// Stand-in server: HTTP requests (one request frame in the POST body, one response frame back) and TCP behaviour reports.
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using Communication.Packets.Base;
+using Communication.Protocol;
+
+namespace DataServer
+{
+    public partial class Server
+    {
+        readonly Store store;
+        public Store Store { get { return store; } }
+        readonly string reportLog;
+        HttpListener http;
+
+        public Server(string dataFile, string reportLog)
+        {
+            store = Store.Load(dataFile);
+            this.reportLog = reportLog;
+        }
+
+        public void Start(int httpPort, int reportPort)
+        {
+            http = new HttpListener();
+            http.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", httpPort));
+            http.Start();
+            new Thread(ServeHttp) { IsBackground = true }.Start();
+        }
+
+        public void Stop()
+        {
+            http.Stop();
+        }
+
+        void ServeHttp()
+        {
+            while (http.IsListening)
+            {
+                HttpListenerContext context;
+                try { context = http.GetContext(); }
+                catch (Exception) { return; }
+                try
+                {
+                    byte[] answer;
+                    if (context.Request.HttpMethod == "POST")
+                    {
+                        var body = new MemoryStream();
+                        context.Request.InputStream.CopyTo(body);
+                        answer = Answer(body.ToArray());
+                    }
+                    else
+                    {
+                        // A plain GET asks for the caller's address.
+                        answer = System.Text.Encoding.ASCII.GetBytes(context.Request.RemoteEndPoint.Address.ToString());
+                    }
+                    context.Response.OutputStream.Write(answer, 0, answer.Length);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("request failed: " + ex.Message);
+                    context.Response.StatusCode = 500;
+                }
+                context.Response.Close();
+            }
+        }
+
+        /// <summary>
+        /// Reads the request frame with its own packet class and answers with the matching response's frame.
+        /// </summary>
+        public byte[] Answer(byte[] frame)
+        {
+            var command = new DCPacket(frame).Command;
+            DCPacket response;
+            lock (store)
+            {
+                response = Handle(command, frame);
+            }
+            Console.WriteLine("{0} -> {1}", command, response == null ? "unknown command" : response.ResultCode.ToString());
+            return response == null ? new byte[0] : response.ToBinary();
+        }
+
+        DCPacket Handle(DCProtocolCommand command, byte[] frame)
+        {
+            switch (command)
+            {
+                case DCProtocolCommand.NewLogin: return NewLogin(frame);
+                case DCProtocolCommand.NewRegister: return NewRegister(frame);
+                case DCProtocolCommand.GetCheckCode:
+                case DCProtocolCommand.GetResetPwdCheckCode: return GetCheckCode(frame);
+                case DCProtocolCommand.ChangePassword: return ChangePassword(frame);
+                case DCProtocolCommand.SaveUserInfo: return SaveUserInfo(frame);
+                case DCProtocolCommand.ClearUserDeviceCode: return ClearUserDeviceCode(frame);
+                case DCProtocolCommand.CommitFeedback: return CommitFeedback(frame);
+                case DCProtocolCommand.FeedbackUploadImg: return FeedbackUploadImg(frame);
+                default: return null;
+            }
+        }
+
+        User FindUser(ulong userId)
+        {
+            return store.Users.FirstOrDefault(u => u.UserId == userId);
+        }
+    }
+}

@@ -1,0 +1,50 @@
+// Stand-in data: what data.json holds, and what requests add while the stand-in runs.
+using System.Collections.Generic;
+using System.IO;
+using Communication.DataModels;
+using Communication.Protocol;
+using Newtonsoft.Json;
+
+namespace DataServer
+{
+    public class User
+    {
+        public ulong UserId;
+        public string UserName;
+        public string Password;
+        public DCUserType UserType;
+        public bool Locked;
+        public string DeviceCode = "";
+        public string CompanyName, Name, Title, UserPhone, UserMobile, UserEmail, AdminName, AdminPhone, AdminMobile, AdminEmail, AdminQQ;
+        public string TimeInterval, Fax, Country, State, City, Address, Department, UserQQ, PostCode;
+        public DCGender Gender;
+        public long RegisterTime;
+        public int Status;
+        public int IsIpFlag;
+        public int ExtractNum;
+        public List<ProtocolUserRights> Rights = new List<ProtocolUserRights>();
+    }
+
+    public class Feedback
+    {
+        public ulong UserId;
+        public int Type;
+        public string SubType, Location, SuggestTopic, Content;
+        public List<string> Images;
+    }
+
+    public class Store
+    {
+        public List<User> Users = new List<User>();
+
+        // Kept while the stand-in runs
+        public Dictionary<string, string> CheckCodes = new Dictionary<string, string>();
+        public List<Feedback> Feedbacks = new List<Feedback>();
+        public Dictionary<string, byte[]> FeedbackImages = new Dictionary<string, byte[]>();
+
+        public static Store Load(string path)
+        {
+            return JsonConvert.DeserializeObject<Store>(File.ReadAllText(path));
+        }
+    }
+}
