@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Threading;
 using Communication.Packets.Base;
+using Communication.Packets.User;
 using Communication.Protocol;
 
 namespace DataServer
@@ -95,6 +96,17 @@ namespace DataServer
                 case DCProtocolCommand.ClearUserDeviceCode: return ClearUserDeviceCode(frame);
                 case DCProtocolCommand.CommitFeedback: return CommitFeedback(frame);
                 case DCProtocolCommand.FeedbackUploadImg: return FeedbackUploadImg(frame);
+                case DCProtocolCommand.GetHotSearchList: return new DCPacketGetHotSearchResponse(DCResultCode.Success, store.HotWords);
+                case DCProtocolCommand.SearchIndexes: return SearchIndexes(frame);
+                case DCProtocolCommand.SearchNewIndexes: return SearchNewIndexes(frame);
+                case DCProtocolCommand.GetIndexLocation: return GetIndexLocation(frame);
+                case DCProtocolCommand.GetCategoryTree: return GetCategoryTree(frame);
+                case DCProtocolCommand.GetNewDirectory: return GetNewDirectory();
+                case DCProtocolCommand.NewExtractIndexes: return NewExtractIndexes(frame);
+                case DCProtocolCommand.GetExtractNum: return GetExtractNum(frame);
+                case DCProtocolCommand.GetSpecial: return GetSpecial(frame);
+                case DCProtocolCommand.BackupTemplate: return BackupTemplate(frame);
+                case DCProtocolCommand.RetrieveTemplate: return RetrieveTemplate(frame);
                 default: return null;
             }
         }

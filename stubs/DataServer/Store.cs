@@ -33,14 +33,46 @@ namespace DataServer
         public List<string> Images;
     }
 
+    public class Category
+    {
+        public long Id;
+        public long ParentId;
+        public string Name;
+        public int Priority;
+    }
+
+    public class Indicator
+    {
+        public string IndexCode, Name, Unit, Frequency, Source, Description, Plate;
+        public long CategoryId;
+        public List<DCIndexData> Values = new List<DCIndexData>();
+    }
+
+    public class Special
+    {
+        public string Id, Name, Content;
+        public long CategoryId;
+    }
+
+    public class Template
+    {
+        public byte[] FileContent;
+        public long LastAccess;
+    }
+
     public class Store
     {
         public List<User> Users = new List<User>();
+        public List<DCHotSearch> HotWords = new List<DCHotSearch>();
+        public List<Category> Categories = new List<Category>();
+        public List<Indicator> Indicators = new List<Indicator>();
+        public List<Special> Specials = new List<Special>();
 
         // Kept while the stand-in runs
         public Dictionary<string, string> CheckCodes = new Dictionary<string, string>();
         public List<Feedback> Feedbacks = new List<Feedback>();
         public Dictionary<string, byte[]> FeedbackImages = new Dictionary<string, byte[]>();
+        public Dictionary<ulong, Template> Templates = new Dictionary<ulong, Template>();
 
         public static Store Load(string path)
         {
