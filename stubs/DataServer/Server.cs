@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Threading;
 using Communication.Packets.Base;
+using Communication.Packets.Customs;
 using Communication.Packets.User;
 using Communication.Protocol;
 
@@ -107,6 +108,13 @@ namespace DataServer
                 case DCProtocolCommand.GetSpecial: return GetSpecial(frame);
                 case DCProtocolCommand.BackupTemplate: return BackupTemplate(frame);
                 case DCProtocolCommand.RetrieveTemplate: return RetrieveTemplate(frame);
+                case DCProtocolCommand.NewCustomTime: return new DCPacketGetCustomsTimeResponse(DCResultCode.OperationSucceed, store.Customs.Version);
+                case DCProtocolCommand.GetCustomsScode: return new DCPacketGetCustomsScodeResponse(store.Customs.Scodes);
+                case DCProtocolCommand.GetCustomsClass: return new DCPacketGetCustomsClassResponse(store.Customs.Classes);
+                case DCProtocolCommand.GetCustomsBaseDic: return new DCPacketGetCustomsBaseDicResponse(store.Customs.Countries, store.Customs.Offices, store.Customs.Provinces, store.Customs.Trades);
+                case DCProtocolCommand.GetCustomsDic: return new DCPacketGetCustomsDicResponse(store.Customs.Scodes, store.Customs.Countries, store.Customs.Offices, store.Customs.Provinces, store.Customs.Trades, store.Customs.Classes);
+                case DCProtocolCommand.GetCustomLastFileDate: return new DCPacketGetLastFileDateResponse(DCResultCode.Success, store.Customs.Rows.Max(r => r.Month));
+                case DCProtocolCommand.SearchCustoms: return SearchCustoms(frame);
                 default: return null;
             }
         }

@@ -60,8 +60,28 @@ namespace DataServer
         public long LastAccess;
     }
 
+    public class CustomsRow
+    {
+        public string Month, BreedCode, CountryCode, CustomsCode, ProvinceCode, TradeCode, Unit;
+        public decimal Num, Money;
+    }
+
+    public class CustomsData
+    {
+        public DCScManager Version;
+        public Dictionary<string, List<DCBreed>> Scodes;
+        public Dictionary<string, List<DCBreed>> Classes;
+        public List<DCCountry> Countries;
+        public List<DCCustoms> Offices;
+        public List<DCProvince> Provinces;
+        public List<DCTrade> Trades;
+        public List<CustomsRow> Rows;
+        public long CategoryId;
+    }
+
     public class Store
     {
+        public CustomsData Customs;
         public List<User> Users = new List<User>();
         public List<DCHotSearch> HotWords = new List<DCHotSearch>();
         public List<Category> Categories = new List<Category>();

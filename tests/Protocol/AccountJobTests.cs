@@ -40,7 +40,7 @@ namespace Tests.Protocol
             Assert.Equal(DCUserType.User, user.UserType);
             Assert.Equal("Alice", user.Name);
             Assert.Equal("2020-01-01", user.RegisterTime);
-            Assert.Equal(new[] { "Steel", "Energy", "Macro" }, user.rightsList.Select(r => r.Name));
+            Assert.Equal(new[] { "Steel", "Energy", "Macro", "Customs" }, user.rightsList.Select(r => r.Name));
         }
 
         [Fact]

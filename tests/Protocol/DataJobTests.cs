@@ -73,7 +73,7 @@ namespace Tests.Protocol
             Assert.True(tree.Content.DCCategoryInfoList.Count == 0);
 
             var directory = Run<ResultModel<List<DCDirectory>>>(new DirectoryCategoryManager());
-            Assert.Equal(new[] { "钢铁", "能源", "宏观", "农业" }, directory.Content.Select(d => d.Name));
+            Assert.Equal(new[] { "钢铁", "能源", "宏观", "农业", "海关" }, directory.Content.Select(d => d.Name));
             Assert.Equal(new[] { 11L, 12L }, directory.Content[0].CategoryInfoList.Select(c => c.Id));
         }
 
