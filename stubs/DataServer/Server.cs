@@ -30,11 +30,13 @@ namespace DataServer
             http.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", httpPort));
             http.Start();
             new Thread(ServeHttp) { IsBackground = true }.Start();
+            StartReports(reportPort);
         }
 
         public void Stop()
         {
             http.Stop();
+            reports.Stop();
         }
 
         void ServeHttp()
@@ -80,7 +82,7 @@ namespace DataServer
             {
                 response = Handle(command, frame);
             }
-            Console.WriteLine("{0} -> {1}", command, response == null ? "unknown command" : response.ResultCode.ToString());
+            Console.WriteLine("{0}{1}", command, response == null ? ": unknown command" : "");
             return response == null ? new byte[0] : response.ToBinary();
         }
 

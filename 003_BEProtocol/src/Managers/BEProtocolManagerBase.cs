@@ -1,5 +1,6 @@
 using System;
 using EvbeZo.Protocol;
+using Communication.Protocol;
 
 namespace BEProtocol.Managers
 {

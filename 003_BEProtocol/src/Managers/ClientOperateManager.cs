@@ -1,9 +1,10 @@
 using Protocol.Caches;
 using System;
 using EvbeZo.DataModels;
-using EvbeZo.Packets.Base;
+using Communication.Packets.Base;
 using EvbeZo.Packets.UserBahavior;
 using EvbeZo.Protocol;
+using Communication.Protocol;
 
 namespace BEProtocol.Managers
 {

@@ -2,9 +2,10 @@ using Protocol.Caches;
 using System;
 using System.Collections.Generic;
 using EvbeZo.DataModels;
-using EvbeZo.Packets.Base;
+using Communication.Packets.Base;
 using EvbeZo.Packets.UserBahavior;
 using EvbeZo.Protocol;
+using Communication.Protocol;
 
 namespace BEProtocol.Managers
 {

@@ -1,8 +1,9 @@
 using Protocol.Caches;
 using System;
-using EvbeZo.Packets.Base;
+using Communication.Packets.Base;
 using EvbeZo.Packets.UserBahavior;
 using EvbeZo.Protocol;
+using Communication.Protocol;
 
 namespace BEProtocol.Managers
 {

@@ -1,6 +1,6 @@
 using System;
-using EvbeZo.Packets.Base;
-using EvbeZo.Sockets;
+using Communication.Packets.Base;
+using Communication.Sockets;
 
 namespace BEProtocol.Managers
 {

@@ -1,0 +1,76 @@
+// Stand-in server: the collection server's TCP port for behaviour reports.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Communication.Packets.Base;
+using Communication.Protocol;
+using Communication.Sockets;
+using EvbeZo.Packets.UserBahavior;
+using Pellato.Helper;
+
+namespace DataServer
+{
+    public partial class Server
+    {
+        TcpListener reports;
+        ulong connectionId;
+
+        void StartReports(int port)
+        {
+            reports = new TcpListener(IPAddress.Loopback, port);
+            reports.Start();
+            new Thread(AcceptReports) { IsBackground = true }.Start();
+        }
+
+        void AcceptReports()
+        {
+            while (true)
+            {
+                TcpClient client;
+                try { client = reports.AcceptTcpClient(); }
+                catch (Exception) { return; }
+                // TCPConnection starts reading in its constructor, before a handler can be attached, so it is handed
+                // a loopback relay whose bytes start to flow only once the handler is attached.
+                var relay = new TcpListener(IPAddress.Loopback, 0);
+                relay.Start();
+                var feed = new TcpClient();
+                feed.Connect(IPAddress.Loopback, ((IPEndPoint)relay.LocalEndpoint).Port);
+                var connection = new TCPConnection(relay.AcceptTcpClient(), ++connectionId) { KAPCheckingTimeOut = 60 };
+                relay.Stop();
+                connection.PacketRecieved += (sender, e) => Record(e.ReceivedData);
+                client.GetStream().CopyToAsync(feed.GetStream());
+            }
+        }
+
+        /// <summary>
+        /// Decodes a report with the EvbeZo request class its command names and records it as one line.
+        /// </summary>
+        public void Record(byte[] frame)
+        {
+            var packet = new DCPacket(frame);
+            object fields;
+            switch (packet.Command)
+            {
+                case DCProtocolCommand.SendWebInfo: fields = new BEWebPlateInfoRequest(frame).BEWebPlateInfo; break;
+                case DCProtocolCommand.SendBELoginInfo: fields = new BEUserLoginInfoRequest(frame).LoginInfo; break;
+                case DCProtocolCommand.SendBEClientOperInfo: fields = new BEClientOperateInfoRequest(frame).BEClientOperateInfo; break;
+                case DCProtocolCommand.SendBESearchInfo: fields = new BEUserSearchInfoRequest(frame).BEUserSearchInfo; break;
+                case DCProtocolCommand.SendBEIndexInfo:
+                    var index = new BEIndexOperateInfoRequest(frame);
+                    fields = new { index.BEIndexOperateInfo, index.BEIndexOperateDetails };
+                    break;
+                case DCProtocolCommand.SendBEIndexUpdate: fields = new { new BEIndexUpdateRequest(frame).Client_tag }; break;
+                case DCProtocolCommand.SendBEErrorInfo: fields = new BEErrorInfoRequest(frame).BEErrorInfo; break;
+                default: return;
+            }
+            string line = string.Format("{0} user={1} type={2} {3}", packet.Command, packet.UserID, packet.UserType, fields.ToJson());
+            lock (reportLog)
+            {
+                File.AppendAllText(reportLog, line + Environment.NewLine);
+            }
+            Console.WriteLine(line);
+        }
+    }
+}
