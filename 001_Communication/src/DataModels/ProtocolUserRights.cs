@@ -12,6 +12,14 @@ namespace Communication.DataModels
         /// </summary>
         public enum UserRightsStatus : byte
         {
+            /// <summary>
+            /// 未开通
+            /// </summary>
+            Unopened = 0,
+            /// <summary>
+            /// 已开通
+            /// </summary>
+            Opened = 1,
         }
         /// <summary>
         /// 权限名称
