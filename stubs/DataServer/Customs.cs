@@ -34,8 +34,8 @@ namespace DataServer
             foreach (var country in store.Customs.Countries)
             {
                 var rows = fitting.Where(r => r.CountryCode == country.CountryCode).ToList();
-                var period = rows.Where(r => string.CompareOrdinal(r.Month, p.StarDate) >= 0 && string.CompareOrdinal(r.Month, p.EndDate) <= 0).ToList();
-                var year = rows.Where(r => string.CompareOrdinal(r.Month, yearStart) >= 0 && string.CompareOrdinal(r.Month, p.EndDate) <= 0).ToList();
+                var period = rows.Where(r => Between(r.Month, p.StarDate, p.EndDate)).ToList();
+                var year = rows.Where(r => Between(r.Month, yearStart, p.EndDate)).ToList();
                 if (year.Count == 0) continue;
                 lines.Add(new DCCustomsData
                 {

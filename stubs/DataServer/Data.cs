@@ -18,13 +18,28 @@ namespace DataServer
         DCResultCode RightFor(ulong userId, long categoryId)
         {
             var user = FindUser(userId);
-            var chain = new List<long>();
-            for (var category = store.Categories.FirstOrDefault(c => c.Id == categoryId); category != null; category = store.Categories.FirstOrDefault(c => c.Id == category.ParentId))
-                chain.Add(category.Id);
+            var chain = Ancestors(categoryId).Select(c => c.Id).ToList();
             var rights = user == null ? new List<ProtocolUserRights>() : user.Rights.Where(r => chain.Contains((long)r.DCCategoryId)).ToList();
             if (rights.Count == 0) return DCResultCode.PermissionDenyed;
             ulong now = (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             return rights.Any(r => r.ExpiryTime > now) ? DCResultCode.Success : DCResultCode.UserDateExpire;
+        }
+
+        /// <summary>
+        /// The category and those above it, nearest first.
+        /// </summary>
+        IEnumerable<Category> Ancestors(long categoryId)
+        {
+            for (var category = store.Categories.FirstOrDefault(c => c.Id == categoryId); category != null; category = store.Categories.FirstOrDefault(c => c.Id == category.ParentId))
+                yield return category;
+        }
+
+        /// <summary>
+        /// Whether a date or month string lies between the bounds; an empty bound is open.
+        /// </summary>
+        static bool Between(string value, string from, string to)
+        {
+            return (from == "" || string.CompareOrdinal(value, from) >= 0) && (to == "" || string.CompareOrdinal(value, to) <= 0);
         }
 
         IEnumerable<Indicator> Matching(string[] keywords)
@@ -88,10 +103,10 @@ namespace DataServer
             {
                 var info = IndexInfo(indicator);
                 location.DCDataItems.Add(new DCDataIndex { IndexCode = info.IndexCode, Name = info.Name, ShowName = info.ShowName, Unit = info.Unit, SourceName = info.SourceName });
+                var path = Ancestors(indicator.CategoryId).ToList();
                 // The path from the top directory down to the indicator's category.
-                for (var category = store.Categories.FirstOrDefault(c => c.Id == indicator.CategoryId); category != null; category = store.Categories.FirstOrDefault(c => c.Id == category.ParentId))
-                    location.DCCategoryAndIndexs.Insert(0, new DCCategoryAndIndex { DirectorysId = category.Id, DirectorysName = category.Name });
-                var current = store.Categories.First(c => c.Id == indicator.CategoryId);
+                location.DCCategoryAndIndexs = path.AsEnumerable().Reverse().Select(c => new DCCategoryAndIndex { DirectorysId = c.Id, DirectorysName = c.Name }).ToList();
+                var current = path[0];
                 location.DCCurrentCategory = new DCIndexCategory { Id = current.Id, ParentId = current.ParentId, Name = current.Name, ShowName = current.Name, Priority = current.Priority, IsLastNode = IsLastNode(current) };
                 location.DirectorysId = location.DCCategoryAndIndexs[0].DirectorysId;
                 location.DirectorysName = location.DCCategoryAndIndexs[0].DirectorysName;
@@ -138,8 +153,7 @@ namespace DataServer
             {
                 IndexCode = i.IndexCode, IndexName = i.Name, IndexUnit = i.Unit, IndexFrequence = i.Frequency, IndexSource = i.Source, IndexDesc = i.Description,
                 DataStart = i.Values.Select(v => v.DataDate).FirstOrDefault(), DataEnd = i.Values.Select(v => v.DataDate).LastOrDefault(),
-                ListdcData = i.Values.Where(v => (request.StartDate == "" || string.CompareOrdinal(v.DataDate, request.StartDate) >= 0)
-                                              && (request.EndDate == "" || string.CompareOrdinal(v.DataDate, request.EndDate) <= 0)).ToList(),
+                ListdcData = i.Values.Where(v => Between(v.DataDate, request.StartDate, request.EndDate)).ToList(),
             }).ToList();
             var user = FindUser(request.UserID);
             if (user.ExtractNum > 0) user.ExtractNum--;
