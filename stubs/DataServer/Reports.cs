@@ -40,7 +40,8 @@ namespace DataServer
                 var connection = new TCPConnection(relay.AcceptTcpClient(), ++connectionId) { KAPCheckingTimeOut = 60 };
                 relay.Stop();
                 connection.PacketRecieved += (sender, e) => Record(e.ReceivedData);
-                client.GetStream().CopyToAsync(feed.GetStream());
+                // When the reporter hangs up, closing the feed ends the connection's reading thread.
+                client.GetStream().CopyToAsync(feed.GetStream()).ContinueWith(copy => { feed.Close(); client.Close(); });
             }
         }
 

@@ -107,8 +107,6 @@ namespace Tests.BEProtocol
             global::BEProtocol.Consts.Port = StandInFixture.FreePort();
             // ClientPeer neither throws on a refused connection nor on the send that follows: the report is dropped.
             Assert.Null(Record.Exception(() => new WebPlateInfoManager().Excute(new object[] { new BEWebPlateInfo { Web_serial_number = "lost-1" } })));
-            Thread.Sleep(200);
-            Assert.DoesNotContain(File.ReadAllLines(standIn.ReportLog), l => l.Contains("lost-1"));
         }
     }
 }

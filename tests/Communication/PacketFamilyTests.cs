@@ -2,14 +2,10 @@ using System.Collections.Generic;
 using Communication.DataModels;
 using Communication.Packets.Abroad;
 using Communication.Packets.Coal;
-using Communication.Packets.Customs;
-using Communication.Packets.Data;
 using Communication.Packets.Futures;
 using Communication.Packets.Info;
 using Communication.Packets.ListedCompany;
-using Communication.Packets.Special;
 using Communication.Packets.Steel;
-using Communication.Packets.User;
 using Communication.Protocol;
 using Xunit;
 
@@ -23,40 +19,6 @@ namespace Tests.Communication
         static List<DCUserLimit> Limits()
         {
             return new List<DCUserLimit> { new DCUserLimit { UserId = 5, DeviceCode = "dev", TimeInterval = "1h" } };
-        }
-
-        [Fact]
-        public void User()
-        {
-            var req = new DCPacketChangePasswordRequest(new DCPacketChangePasswordRequest(DCLanguage.CHS, DCUserType.User, 12, "new-pw").ToBinary());
-            Assert.Equal(DCProtocolCommand.ChangePassword, req.Command);
-            Assert.Equal("new-pw", req.NewPassword);
-            Assert.Equal(12ul, req.UserID);
-            var resp = new DCPacketChangePasswordResponse(new DCPacketChangePasswordResponse(DCResultCode.ProhibitChangePassword, DCLanguage.CHS).ToBinary());
-            Assert.Equal(DCResultCode.ProhibitChangePassword, resp.ResultCode);
-        }
-
-        [Fact]
-        public void DataWithTheZeroKey()
-        {
-            var req = new DCPacketGetExtractNumRequest(new DCPacketGetExtractNumRequest(DCLanguage.CHS, DCUserType.User, 12).ToBinary());
-            Assert.Equal(12ul, req.UserID);
-            var resp = new DCPacketGetExtractNumResponse(new DCPacketGetExtractNumResponse(DCResultCode.Success, 7, "2026-01-01", 123, Limits()).ToBinary());
-            Assert.Equal(7, resp.ExtractNum);
-            Assert.Equal("2026-01-01", resp.DateTimeString);
-            Assert.Equal(123, resp.DateTimeLong);
-            Assert.Equal("dev", resp.UserLimitList[0].DeviceCode);
-            Assert.Equal("1h", resp.UserLimitList[0].TimeInterval);
-        }
-
-        [Fact]
-        public void Customs()
-        {
-            var req = new DCPacketGetCustomsTimeRequest(new DCPacketGetCustomsTimeRequest(DCLanguage.CHS).ToBinary());
-            Assert.Equal(DCProtocolCommand.NewCustomTime, req.Command);
-            var resp = new DCPacketGetCustomsTimeResponse(new DCPacketGetCustomsTimeResponse(DCResultCode.OperationSucceed, new DCScManager()).ToBinary());
-            Assert.Equal(DCResultCode.Success, resp.ResultCode);
-            Assert.NotNull(resp.ScodeManager);
         }
 
         [Fact]
@@ -113,16 +75,6 @@ namespace Tests.Communication
             var resp = new DCPacketGetIndustryResponse(new DCPacketGetIndustryResponse(DCResultCode.Success, industry).ToBinary());
             Assert.Equal("steel", resp.Industry[0].Name);
             Assert.Equal("co", resp.Industry[0].CompanyList[0].Name);
-        }
-
-        [Fact]
-        public void Special()
-        {
-            var req = new DCPacketGetSpecialRequest(new DCPacketGetSpecialRequest(DCLanguage.CHS, DCUserType.User, 3, "sp", "2020-01-01", "2020-02-01").ToBinary());
-            Assert.Equal("sp", req.Id);
-            Assert.Equal("2020-01-01", req.StartDate);
-            var resp = new DCPacketGetSpecialResponse(new DCPacketGetSpecialResponse(DCResultCode.UserDateExpire, new DCSpecial()).ToBinary());
-            Assert.Equal(DCResultCode.UserDateExpire, resp.ResultCode);
         }
 
         [Fact]

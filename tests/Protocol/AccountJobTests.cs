@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Communication.Protocol;
@@ -39,7 +40,8 @@ namespace Tests.Protocol
             Assert.Equal(1001ul, user.UserId);
             Assert.Equal(DCUserType.User, user.UserType);
             Assert.Equal("Alice", user.Name);
-            Assert.Equal("2020-01-01", user.RegisterTime);
+            // data.json's RegisterTime for alice, a Unix time, shown as the local date.
+            Assert.Equal(DateTimeOffset.FromUnixTimeSeconds(1577836800).LocalDateTime.ToString("yyyy-MM-dd"), user.RegisterTime);
             Assert.Equal(new[] { "Steel", "Energy", "Macro", "Customs" }, user.rightsList.Select(r => r.Name));
         }
 

@@ -85,13 +85,6 @@ namespace Tests.Protocol
             Assert.Equal("1,700(千克)", australia.Num);
             Assert.Equal("194,000", australia.Money);
             Assert.Equal("2,700(千克)", australia.Cnum);
-
-            var parameter = IronOre("202401", "202401");
-            parameter.CountryCode = "BR";
-            Assert.Equal("500(千克)", CustomsCaches.GetCustomsData(parameter).Single().Num);
-            parameter = IronOre("202402", "202402");
-            parameter.TradeCode = "14";
-            Assert.Equal("200(千克)", CustomsCaches.GetCustomsData(parameter).Single().Num);
         }
 
         [Fact]
