@@ -22,7 +22,7 @@ namespace Tests.Protocol
 
         static object[] Registration(string userName, string password, string machineKey)
         {
-            return new object[] { "Erin Co", userName, password, machineKey, "Erin", "", "Buyer", "010-1", "13900000009", "erin@example.org", "", "2 Road", "China", "Tianjin", "Tianjin", "127.0.0.1", "Sales" };
+            return new object[] { "Erin Co", userName, password, machineKey, "Erin", DCGender.Female, "Buyer", "010-1", "13900000009", "erin@example.org", "", "2 Road", "China", "Tianjin", "Tianjin", "127.0.0.1", "Sales" };
         }
 
         static ResultModel Run(ProtocolManagerBase manager, params object[] parameters)
@@ -52,6 +52,7 @@ namespace Tests.Protocol
             Assert.True(Run(new RegisterManager(), Registration("erin", "erin-pw", machineKey)).IsSucceed);
             Assert.True(StandInFixture.Login("erin", "erin-pw").IsSucceed);
             Assert.Equal("Erin", CachesClass.LoginInfo.Name);
+            Assert.Equal(DCGender.Female, CachesClass.LoginInfo.Gender);
             Assert.Equal("此机器码已经注册!", Run(new RegisterManager(), Registration("erin2", "pw", machineKey)).Message);
         }
 
@@ -81,9 +82,10 @@ namespace Tests.Protocol
         public void SavedUserInfoComesBackAtTheNextLogin()
         {
             StandInFixture.Login("alice", "alice-pw");
-            Assert.True(Run(new SaveUserInfoManager(), "Alice", DCGender.Female, "fax", "qq", "China", "Shanghai", "Shanghai", "200000", "9 New Road", "Research", "Lead", "a@example.org", "13800000001").IsSucceed);
+            Assert.True(Run(new SaveUserInfoManager(), "Alice", DCGender.Female, "fax", "qq", "China", "Suzhou", "Jiangsu", "215000", "9 New Road", "Research", "Lead", "a@example.org", "13800000001").IsSucceed);
             StandInFixture.Login("alice", "alice-pw");
-            Assert.Equal("Shanghai", CachesClass.LoginInfo.City);
+            Assert.Equal("Suzhou", CachesClass.LoginInfo.City);
+            Assert.Equal("Jiangsu", CachesClass.LoginInfo.State);
             Assert.Equal("9 New Road", CachesClass.LoginInfo.Address);
             Assert.Equal("Lead", CachesClass.LoginInfo.Title);
         }

@@ -12,8 +12,11 @@ namespace Tests.Protocol
     [Collection("StandIn")]
     public class CustomsJobTests
     {
+        readonly StandInFixture standIn;
+
         public CustomsJobTests(StandInFixture standIn)
         {
+            this.standIn = standIn;
             StandInFixture.Login("alice", "alice-pw");
         }
 
@@ -61,6 +64,7 @@ namespace Tests.Protocol
         {
             ResultModel<string> result = null;
             new GetCustomLastFileDateManager().Excute(null, r => result = (ResultModel<string>)r);
+            Assert.True(result.IsSucceed);
             Assert.Equal("202402", result.Content);
         }
 
@@ -85,6 +89,19 @@ namespace Tests.Protocol
             Assert.Equal("1,700(千克)", australia.Num);
             Assert.Equal("194,000", australia.Money);
             Assert.Equal("2,700(千克)", australia.Cnum);
+        }
+
+        [Fact]
+        public void JanuarySearchGrowsAgainstDecember()
+        {
+            var rows = CustomsCaches.GetCustomsData(IronOre("202401", "202401"));
+            Assert.Equal("合计", rows[rows.Count - 2].Field);
+            Assert.Equal("于上月比增长率", rows.Last().Field);
+
+            var ironOre = standIn.Server.Store.Customs.Rows.Where(r => r.BreedCode.StartsWith("2601")).ToList();
+            decimal january = ironOre.Where(r => r.Month == "202401").Sum(r => r.Money);
+            decimal december = ironOre.Where(r => r.Month == "202312").Sum(r => r.Money);
+            Assert.Equal(((double)(january - december) / (double)december * 100).ToString("0.000") + "%", rows.Last().Money);
         }
 
         [Fact]

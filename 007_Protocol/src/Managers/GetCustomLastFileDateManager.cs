@@ -35,6 +35,7 @@ namespace Protocol.Managers
             if (resp != null)
             {
                 result.Content = resp.FileDate;
+                result.IsSucceed = true;
             }
             exec.Invoke(result);
         }

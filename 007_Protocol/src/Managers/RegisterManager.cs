@@ -15,8 +15,7 @@ namespace Protocol.Managers
     public class RegisterManager : ProtocolManagerBase
     {
         /// <summary>
-        /// Expects at least 17 parameters. parameters[5] is never read, and the gender is always
-        /// sent as Male.
+        /// Expects at least 17 parameters, with [5] a DCGender.
         /// </summary>
         public override void Excute(object[] parameters, Action<object> exec)
         {
@@ -24,7 +23,7 @@ namespace Protocol.Managers
             {
                 IsSucceed = false
             };
-            DCPacket packet = new DCPacketNewRegisterRequest(DCLanguage.Chinese, parameters[0].ToString(), parameters[1].ToString(), parameters[2].ToString(), parameters[3].ToString(), parameters[4].ToString(), DCGender.Male, parameters[6].ToString(), parameters[7].ToString(), parameters[8].ToString(), parameters[9].ToString(), parameters[10].ToString(), parameters[11].ToString(), parameters[12].ToString(), parameters[13].ToString(), parameters[14].ToString(), parameters[15].ToString(), parameters[16].ToString());
+            DCPacket packet = new DCPacketNewRegisterRequest(DCLanguage.Chinese, parameters[0].ToString(), parameters[1].ToString(), parameters[2].ToString(), parameters[3].ToString(), parameters[4].ToString(), (DCGender)parameters[5], parameters[6].ToString(), parameters[7].ToString(), parameters[8].ToString(), parameters[9].ToString(), parameters[10].ToString(), parameters[11].ToString(), parameters[12].ToString(), parameters[13].ToString(), parameters[14].ToString(), parameters[15].ToString(), parameters[16].ToString());
             byte[] response = null;
             response = RequestAgentManager.Request(packet);
             if (response == null || response.Length == 0)

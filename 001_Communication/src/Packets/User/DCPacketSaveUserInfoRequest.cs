@@ -123,11 +123,11 @@ namespace Communication.Packets.User
             index += values.Length + 1;
 
             values = bytesValue.Skip(index).TakeWhile((value, writer) => value != 0).ToArray();
-            this.State = Encoding.UTF8.GetString(values);
+            this.City = Encoding.UTF8.GetString(values);
             index += values.Length + 1;
 
             values = bytesValue.Skip(index).TakeWhile((value, writer) => value != 0).ToArray();
-            this.City = Encoding.UTF8.GetString(values);
+            this.State = Encoding.UTF8.GetString(values);
             index += values.Length + 1;
 
             values = bytesValue.Skip(index).TakeWhile((value, writer) => value != 0).ToArray();
