@@ -40,6 +40,16 @@ namespace Tests.Communication
         }
 
         [Fact]
+        public void AFrameAfterAStrayByteIsFoundWithItsLength()
+        {
+            byte[] frame = Frame();
+            int start, count;
+            Assert.Equal(DCFrameVerifyResult.OK, DCPacket.VerifyFrame(new[] { (byte)0x68 }.Concat(frame).ToList(), out start, out count));
+            Assert.Equal(1, start);
+            Assert.Equal(frame.Length, count);
+        }
+
+        [Fact]
         public void SetIdentiferKeepsTheFrameValid()
         {
             var packet = new DCPacket(Frame());

@@ -8,14 +8,15 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 
 namespace Protocol.Helpers
 {
     /// <summary>
     /// Sends one request through a SOCKS5 proxy: greeting, optional username/password step, CONNECT
-    /// to the target, then the packet itself. Each step waits on a per-identifier event that the
-    /// receive handlers signal.
+    /// to the target, then the packet itself. Each handshake step waits for the proxy's reply, the
+    /// packet for its reassembled frames on a per-identifier event.
     /// </summary>
     public class Socks5ProxyRequestAgent
     {
@@ -30,6 +31,8 @@ namespace Protocol.Helpers
 
 
         private byte[] _receiveBytes;
+
+        private AutoResetEvent _proxyReplied = new AutoResetEvent(false);
 
         private Dictionary<uint, ManualResetEvent> ResetEvents = new Dictionary<uint, ManualResetEvent>();
 
@@ -59,10 +62,10 @@ namespace Protocol.Helpers
 
         private void client_DataReceived(object sender, SocketDataReceivedEventArgs e)
         {
-            // Each raw chunk replaces the buffer with a fresh 257-byte array. Array.Copy with
-            // length 0 copies nothing, so the buffer always stays 257 bytes of zeros.
-            this._receiveBytes = new byte[257];
-            Array.Copy(e.ReceivedData, this._receiveBytes, 0);
+            // Each raw chunk, the proxy's reply during the handshake, replaces the buffer.
+            this._receiveBytes = new byte[e.ReceivedData.Length];
+            Array.Copy(e.ReceivedData, this._receiveBytes, e.ReceivedData.Length);
+            this._proxyReplied.Set();
 
         }
 
@@ -206,8 +209,7 @@ namespace Protocol.Helpers
 
                     pos = 0;
 
-                    // Greeting bytes are VER=5, NMETHODS=2, then 0x00 and either 0x02 or 0x00. The
-                    // full 257-byte array is sent, not just these 4 bytes.
+                    // Greeting bytes are VER=5, NMETHODS=2, then 0x00 and either 0x02 or 0x00.
                     auth_bytes[pos++] = 5;//1. VER 目前的版本0x05
 
                     auth_bytes[pos++] = 2;//2. NMETHODS 支持的验证方法数
@@ -223,94 +225,51 @@ namespace Protocol.Helpers
                         auth_bytes[pos++] = 0;//对应A
                     }
 
-                    this.client.Send(auth_bytes);
+                    this.client.Send(auth_bytes.Take(pos).ToArray());
 
-                    // The event is manual-reset and is never reset here. Once it is set, later
-                    // WaitOne calls for this identifier return true at once.
-                    var result = this.ResetEvents[packet.Identifer].WaitOne(TimeoutMilliseconds);
+                    var result = this._proxyReplied.WaitOne(TimeoutMilliseconds);
                     if (result == false) { return null; }
                     response_bytes = this._receiveBytes;
                     HighLevelCache.Remove(0);
 
-                    // _receiveBytes is always allocated at 257 bytes, so this length check fails
-                    // whenever a reply is waited for.
                     if (response_bytes.Length != 2) throw (new Exception("Bad response received from proxy server."));
 
-                    // The method choice is read from auth_bytes1, which is never written and stays
-                    // all zeros.
-                    if (auth_bytes1[1] == 2 && !string.IsNullOrWhiteSpace(username))
+                    if (response_bytes[1] == 2 && !string.IsNullOrWhiteSpace(username))
                     {
 
                         //若选择认证
                         pos = 0;
 
-                        auth_bytes[pos++] = 5;     //软件版本
+                        auth_bytes[pos++] = 1;     //子协商版本 (RFC 1929)
 
 
-                        // The length byte counts characters, but Encoding.Default may emit more
-                        // bytes than that for non-ASCII names. Names longer than 255 wrap when
-                        // cast.
-                        auth_bytes[pos++] = (byte)username.Length;     //用户名长度
-
+                        // Names longer than 255 bytes wrap when cast.
                         var UsernameIndexBytes = System.Text.Encoding.Default.GetBytes(username);
+                        auth_bytes[pos++] = (byte)UsernameIndexBytes.Length;     //用户名长度
 
                         UsernameIndexBytes.CopyTo(auth_bytes, pos);
                         pos += (ushort)UsernameIndexBytes.Length;
 
 
-
-                        auth_bytes[pos++] = (byte)password.Length;//密码的长度
 
                         UsernameIndexBytes = System.Text.Encoding.Default.GetBytes(password);
+                        auth_bytes[pos++] = (byte)UsernameIndexBytes.Length;//密码的长度
 
                         UsernameIndexBytes.CopyTo(auth_bytes, pos);
                         pos += (ushort)UsernameIndexBytes.Length;
 
 
-                        this.client.Send(auth_bytes);
+                        this.client.Send(auth_bytes.Take(pos).ToArray());
 
-                        result = this.ResetEvents[packet.Identifer].WaitOne(TimeoutMilliseconds);
+                        result = this._proxyReplied.WaitOne(TimeoutMilliseconds);
                         if (result == false) { return null; }
 
                         response_bytes = this._receiveBytes;
                         if (response_bytes.Length != 2) throw (new Exception("Bad response received from proxy server."));
 
                         //客户端认证请求的响应
-                        if (auth_bytes1[1] != (byte)0)
+                        if (response_bytes[1] != (byte)0)
                             throw (new Exception("Bad Usernaem/Password."));
-
-                    }
-                    else if (string.IsNullOrWhiteSpace(username))
-                    {
-                        pos = 0;
-                        auth_bytes[0] = 5;     //软件版本
-                        auth_bytes[1] = 2;
-                        auth_bytes[2] = 0;
-
-                        // With no username, this resend puts ATYP=3, the proxy domain and port 80
-                        // into the greeting buffer. Bytes from the earlier greeting beyond index 2
-                        // are kept.
-                        if (!string.IsNullOrWhiteSpace(CachesClass.LoginInfo.NetSetting.ProxyDomain))
-                        {
-                            auth_bytes[3] = 3;
-                            byte[] data = Encoding.ASCII.GetBytes(CachesClass.LoginInfo.NetSetting.ProxyDomain);
-                            auth_bytes[4] = (byte)(data.Length);
-
-                            Array.Copy(data, 0, auth_bytes, 5, data.Length);
-                            // Converts 80 to network order, so portbytes is 0x00,0x50.
-                            byte[] portbytes = BitConverter.GetBytes(IPAddress.HostToNetworkOrder((Int16)80));
-                            auth_bytes[5 + data.Length] = portbytes[0];
-                            auth_bytes[6 + data.Length] = portbytes[1];
-                        }
-
-                        this.client.Send(auth_bytes);
-
-                        result = this.ResetEvents[packet.Identifer].WaitOne(TimeoutMilliseconds);
-
-                        if (result == false) { return null; }
-
-                        response_bytes = this._receiveBytes;
-                        if (response_bytes.Length != 2) throw (new Exception("Bad response received from proxy server."));
 
                     }
 
@@ -404,20 +363,17 @@ namespace Protocol.Helpers
 
                     byte[] portarray = BitConverter.GetBytes(_destPort);
 
-                    for (int i = portarray.Length - 1; i >= 0; i--)
+                    // Two bytes, high byte first.
+                    for (int i = 1; i >= 0; i--)
                         auth_bytes[pos++] = (byte)portarray[i];
 
-                    this.client.Send(auth_bytes);
+                    this.client.Send(auth_bytes.Take(pos).ToArray());
 
-                    result = this.ResetEvents[packet.Identifer].WaitOne(TimeoutMilliseconds);
+                    result = this._proxyReplied.WaitOne(TimeoutMilliseconds);
                     if (result == false) { return null; }
 
 
-                    // The packet overwrites the start of the same 257-byte buffer, and bytes past
-                    // its end are left from the CONNECT request. A packet over 257 bytes throws
-                    // ArgumentException.
-                    packet.ToBinary().CopyTo(auth_bytes, 0);
-                    this.client.Send(auth_bytes);
+                    this.client.Send(packet.ToBinary());
 
                     result = this.ResetEvents[packet.Identifer].WaitOne(TimeoutMilliseconds);
                     if (result == false) { return null; }

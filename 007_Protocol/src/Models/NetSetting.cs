@@ -25,9 +25,5 @@ namespace Protocol.Models
         /// 代理密码
         /// </summary>
         public string ProxyPassword { get; set; }
-        /// <summary>
-        /// 代理域
-        /// </summary>
-        public string ProxyDomain { get; set; }
     }
 }

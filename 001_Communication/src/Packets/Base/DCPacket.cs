@@ -233,7 +233,7 @@ namespace Communication.Packets.Base
                     }
 
                     Start = k;
-                    Count = k + sizeof(Byte) + sizeof(int) + sizeof(int) + sizeof(Byte) + sizeof(uint) + sizeof(Byte) + sizeof(ushort) + sizeof(ushort) + sizeof(ulong) + sizeof(Byte) + DataLen + sizeof(Byte) + sizeof(Byte);
+                    Count = sizeof(Byte) + sizeof(int) + sizeof(int) + sizeof(Byte) + sizeof(uint) + sizeof(Byte) + sizeof(ushort) + sizeof(ushort) + sizeof(ulong) + sizeof(Byte) + DataLen + sizeof(Byte) + sizeof(Byte);
                     rslt = DCFrameVerifyResult.OK;
 
                     break;
