@@ -10,16 +10,16 @@ namespace Pellato.Data.Commons.CS
     public class EnvironmentCheckHelper
     {
         /// <summary>
-        /// 内嵌浏览器（CEF）及其依赖的 VC++ 2013 运行库
+        /// VC++ 2013 运行库
         /// </summary>
-        static readonly string[] CefFiles = { "libcef.dll", "msvcp120.dll", "msvcr120.dll" };
+        static readonly string[] VCFiles = { "msvcp120.dll", "msvcr120.dll" };
 
         /// <summary>
-        /// 内嵌浏览器能否加载：其文件都在程序目录下
+        /// VC++ 2013 运行库是否已安装：其文件在程序目录或系统目录下
         /// </summary>
         public static bool GetCefCanLoad()
         {
-            return CefFiles.All(f => File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, f)));
+            return VCFiles.All(f => File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, f)) || File.Exists(Path.Combine(Environment.SystemDirectory, f)));
         }
     }
 }
