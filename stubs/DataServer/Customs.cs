@@ -36,9 +36,8 @@ namespace DataServer
             var lines = CountryLines(fitting, p.StarDate, p.EndDate);
             var total = Total(lines, p.EndDate);
             string previousMonth = DateTime.ParseExact(p.StarDate, "yyyyMM", CultureInfo.InvariantCulture).AddMonths(-1).ToString("yyyyMM");
-            var previous = CountryLines(fitting, previousMonth, previousMonth);
+            var before = Total(CountryLines(fitting, previousMonth, previousMonth), previousMonth);
             bool noGrowth = p.StarDate.EndsWith("01") || !fitting.Any(r => r.Month == previousMonth);
-            var before = Total(previous, previousMonth);
             Func<string, string, string> growth = (now, then) => noGrowth ? "--"
                 : ((double.Parse(now) - double.Parse(then)) / double.Parse(then) * 100).ToString("0.000") + "%";
             lines.Add(total);

@@ -63,8 +63,7 @@ namespace Protocol.Helpers
         private void client_DataReceived(object sender, SocketDataReceivedEventArgs e)
         {
             // Each raw chunk, the proxy's reply during the handshake, replaces the buffer.
-            this._receiveBytes = new byte[e.ReceivedData.Length];
-            Array.Copy(e.ReceivedData, this._receiveBytes, e.ReceivedData.Length);
+            this._receiveBytes = e.ReceivedData;
             this._proxyReplied.Set();
 
         }
@@ -202,7 +201,6 @@ namespace Protocol.Helpers
                     var username = CachesClass.LoginInfo.NetSetting.ProxyUserName;
                     var password = CachesClass.LoginInfo.NetSetting.ProxyPassword;
                     byte[] auth_bytes = new byte[257];    //The bytes to send to the proxy server.
-                    byte[] auth_bytes1 = new byte[257];
                     byte[] response_bytes;
 
                     IPAddress hostIP = null;
