@@ -1,9 +1,10 @@
-// Stand-in server: the collection server's TCP port for behaviour reports.
+// Stand-in server: the collection server's TCP port for behaviour reports, and the TCP listening both TCP ports share.
 using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using Communication.Packets.Base;
 using Communication.Protocol;
 using Communication.Sockets;
@@ -15,21 +16,30 @@ namespace DataServer
     public partial class Server
     {
         TcpListener reports;
-        ulong connectionId;
+        long connectionId;
 
         void StartReports(int port)
         {
-            reports = new TcpListener(IPAddress.Loopback, port);
-            reports.Start();
-            new Thread(AcceptReports) { IsBackground = true }.Start();
+            reports = Listen(port, (connection, frame) => Record(frame));
         }
 
-        void AcceptReports()
+        /// <summary>
+        /// Listens on 127.0.0.1 and hands each frame that a connection brings, with its connection, to onFrame.
+        /// </summary>
+        TcpListener Listen(int port, Action<TCPConnection, byte[]> onFrame)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            new Thread(() => Accept(listener, onFrame)) { IsBackground = true }.Start();
+            return listener;
+        }
+
+        void Accept(TcpListener listener, Action<TCPConnection, byte[]> onFrame)
         {
             while (true)
             {
                 TcpClient client;
-                try { client = reports.AcceptTcpClient(); }
+                try { client = listener.AcceptTcpClient(); }
                 catch (Exception) { return; }
                 // TCPConnection starts reading in its constructor, before a handler can be attached, so it is handed
                 // a loopback relay whose bytes start to flow only once the handler is attached.
@@ -37,11 +47,14 @@ namespace DataServer
                 relay.Start();
                 var feed = new TcpClient();
                 feed.Connect(IPAddress.Loopback, ((IPEndPoint)relay.LocalEndpoint).Port);
-                var connection = new TCPConnection(relay.AcceptTcpClient(), ++connectionId) { KAPCheckingTimeOut = 60 };
+                var connection = new TCPConnection(relay.AcceptTcpClient(), (ulong)Interlocked.Increment(ref connectionId)) { KAPCheckingTimeOut = 60 };
                 relay.Stop();
-                connection.PacketRecieved += (sender, e) => Record(e.ReceivedData);
-                // When the reporter hangs up, closing the feed ends the connection's reading thread.
-                client.GetStream().CopyToAsync(feed.GetStream()).ContinueWith(copy => { feed.Close(); client.Close(); });
+                connection.PacketRecieved += (sender, e) => onFrame(connection, e.ReceivedData);
+                // What the connection sends comes back through the feed. When either end hangs up, both are closed, and
+                // closing the feed ends the connection's reading thread.
+                Action<Task> hangUp = copy => { feed.Close(); client.Close(); };
+                client.GetStream().CopyToAsync(feed.GetStream()).ContinueWith(hangUp);
+                feed.GetStream().CopyToAsync(client.GetStream()).ContinueWith(hangUp);
             }
         }
 

@@ -1,13 +1,17 @@
-// Stand-in server: HTTP requests (one request frame in the POST body, one response frame back) and TCP behaviour reports.
+// Stand-in server: requests over HTTP (one request frame in the POST body, one response frame back) and over TCP, and
+// TCP behaviour reports.
 using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using Communication.Packets.Base;
 using Communication.Packets.Customs;
 using Communication.Packets.User;
 using Communication.Protocol;
+using Communication.Sockets;
+using Communication.Utils;
 
 namespace DataServer
 {
@@ -17,6 +21,7 @@ namespace DataServer
         public Store Store { get { return store; } }
         readonly string reportLog;
         HttpListener http;
+        TcpListener requests;
 
         public Server(string dataFile, string reportLog)
         {
@@ -24,19 +29,21 @@ namespace DataServer
             this.reportLog = reportLog;
         }
 
-        public void Start(int httpPort, int reportPort)
+        public void Start(int httpPort, int reportPort, int tcpPort)
         {
             http = new HttpListener();
             http.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", httpPort));
             http.Start();
             new Thread(ServeHttp) { IsBackground = true }.Start();
             StartReports(reportPort);
+            requests = Listen(tcpPort, Reply);
         }
 
         public void Stop()
         {
             http.Stop();
             reports.Stop();
+            requests.Stop();
         }
 
         void ServeHttp()
@@ -76,6 +83,25 @@ namespace DataServer
         /// </summary>
         public byte[] Answer(byte[] frame)
         {
+            DCPacket response = Respond(frame);
+            return response == null ? new byte[0] : response.ToBinary();
+        }
+
+        /// <summary>
+        /// Answers a request frame that came over TCP as the TCP agents expect: the response's data, cut into frames
+        /// that carry the request's identifier and command. An unknown command gets nothing back.
+        /// </summary>
+        void Reply(TCPConnection connection, byte[] frame)
+        {
+            var request = new DCPacket(frame);
+            DCPacket response = Respond(frame);
+            if (response == null) return;
+            CacheManager.Add(request, response.Data);
+            new DCProtocolTransferManager().Start(connection, request);
+        }
+
+        DCPacket Respond(byte[] frame)
+        {
             var command = new DCPacket(frame).Command;
             DCPacket response;
             lock (store)
@@ -83,7 +109,7 @@ namespace DataServer
                 response = Handle(command, frame);
             }
             Console.WriteLine("{0}{1}", command, response == null ? ": unknown command" : "");
-            return response == null ? new byte[0] : response.ToBinary();
+            return response;
         }
 
         DCPacket Handle(DCProtocolCommand command, byte[] frame)

@@ -24,7 +24,7 @@ namespace Tests.Protocol
             int httpPort = FreePort();
             ReportPort = FreePort();
             Server = new DataServer.Server(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json"), ReportLog);
-            Server.Start(httpPort, ReportPort);
+            Server.Start(httpPort, ReportPort, FreePort());
             global::Protocol.Consts.HttpServerIp = "http://127.0.0.1:" + httpPort + "/";
             GetMachineInfo.IpServiceUrl = global::Protocol.Consts.HttpServerIp;
         }
