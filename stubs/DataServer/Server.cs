@@ -83,7 +83,7 @@ namespace DataServer
         /// </summary>
         public byte[] Answer(byte[] frame)
         {
-            DCPacket response = Respond(frame);
+            DCPacket response = Respond(new DCPacket(frame).Command, frame);
             return response == null ? new byte[0] : response.ToBinary();
         }
 
@@ -94,15 +94,14 @@ namespace DataServer
         void Reply(TCPConnection connection, byte[] frame)
         {
             var request = new DCPacket(frame);
-            DCPacket response = Respond(frame);
+            DCPacket response = Respond(request.Command, frame);
             if (response == null) return;
             CacheManager.Add(request, response.Data);
             new DCProtocolTransferManager().Start(connection, request);
         }
 
-        DCPacket Respond(byte[] frame)
+        DCPacket Respond(DCProtocolCommand command, byte[] frame)
         {
-            var command = new DCPacket(frame).Command;
             DCPacket response;
             lock (store)
             {
