@@ -19,7 +19,7 @@ namespace Launcher
         }
         void ValidatInstance()
         {
-            bool isProcess = Process.GetProcesses().ToList().Where(l => l.ProcessName.Contains("LanleFen.exe")).ToList().Count > 0;
+            bool isProcess = Process.GetProcesses().ToList().Where(l => l.ProcessName.Contains("LanleFen")).ToList().Count > 0;
             if (isProcess)
             {
                 MessageBox.Show("检测到程序已运行,请关闭后重试!","警告");

@@ -67,7 +67,7 @@ namespace Launcher
                     if (node.FileSign.IndexOf("_") != 0 && fileName.ToLower().Contains("updater"))
                     {
                         localupdater = GetCurrentPath() + "\\" + fileName;
-                        if (LocalFileIsNewest(localupdater, node.FileSign.ToUpper()))
+                        if (Path.GetFullPath(localupdater).StartsWith(GetCurrentPath() + "\\") && LocalFileIsNewest(localupdater, node.FileSign.ToUpper()))
                         {
                             
 
@@ -439,6 +439,13 @@ namespace Launcher
         }
         void webClient_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            // 下载的更新程序与版本信息中的签名一致时才启动
+            if (e.Error != null || LocalFileIsNewest(GetCurrentPath() + "\\" + NodeInfo.Item2, NodeInfo.Item1.FileSign.ToUpper()))
+            {
+                MessageBox.Show("更新失败，启动原先版本！");
+                RunStart();
+                return;
+            }
             StartUpdaterProcess();
         }
         #endregion

@@ -24,25 +24,29 @@ namespace LanleFen
 
         private void UpdataWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            try
+            // 更新在后台线程进行，界面线程只负责显示进度
+            System.Threading.Tasks.Task.Run(() =>
             {
-                System.Threading.Thread.Sleep(500);
-                if (_IsCustomUpdate)
-                    UpdateCustoms();
+                try
+                {
+                    System.Threading.Thread.Sleep(500);
+                    if (_IsCustomUpdate)
+                        UpdateCustoms();
 
-                System.Threading.Thread.Sleep(1000);
-                this.Dispatcher.Invoke(new Action(() =>
+                    System.Threading.Thread.Sleep(1000);
+                    this.Dispatcher.Invoke(new Action(() =>
+                    {
+                        this.Close();
+                    }));
+                }
+                catch
                 {
-                    this.Close();
-                }));
-            }
-            catch
-            {
-                this.Dispatcher.Invoke(new Action(() =>
-                {
-                    this.Close();
-                }));
-            }
+                    this.Dispatcher.Invoke(new Action(() =>
+                    {
+                        this.Close();
+                    }));
+                }
+            });
         }
 
         /// <summary>

@@ -72,14 +72,14 @@ namespace DataServer
         }
 
         /// <summary>
-        /// The 合计 row: the lines' sums, with no unit since it adds up lines.
+        /// The 合计 row: the lines' sums, with the lines' unit where they all share one.
         /// </summary>
         static DCCustomsData Total(List<DCCustomsData> lines, string end)
         {
             Func<Func<DCCustomsData, string>, string> sum = value => lines.Sum(l => decimal.Parse(value(l))).ToString();
             return new DCCustomsData
             {
-                Field = "合计", Num = sum(l => l.Num), Money = sum(l => l.Money), Cnum = sum(l => l.Cnum), Cmoney = sum(l => l.Cmoney),
+                Field = "合计", Unit = lines.Count > 0 && lines.All(l => l.Unit == lines[0].Unit) ? lines[0].Unit : null, Num = sum(l => l.Num), Money = sum(l => l.Money), Cnum = sum(l => l.Cnum), Cmoney = sum(l => l.Cmoney),
                 DateYear = end.Substring(0, 4), DateMonth = end.Substring(4, 2),
             };
         }

@@ -47,7 +47,7 @@ namespace DataServer
                 relay.Start();
                 var feed = new TcpClient();
                 feed.Connect(IPAddress.Loopback, ((IPEndPoint)relay.LocalEndpoint).Port);
-                var connection = new TCPConnection(relay.AcceptTcpClient(), (ulong)Interlocked.Increment(ref connectionId)) { KAPCheckingTimeOut = 60 };
+                var connection = new TCPConnection(relay.AcceptTcpClient(), (ulong)Interlocked.Increment(ref connectionId));
                 relay.Stop();
                 connection.PacketRecieved += (sender, e) => onFrame(connection, e.ReceivedData);
                 // What the connection sends comes back through the feed. When either end hangs up, both are closed, and

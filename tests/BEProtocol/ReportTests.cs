@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using BEProtocol.Managers;
 using EvbeZo.DataModels;
@@ -68,6 +70,9 @@ namespace Tests.BEProtocol
             Assert.StartsWith("SendBEIndexInfo user=1001 type=User ", line);
             Assert.Contains("\"Index_code\":\"S0001\"", line);
             Assert.Contains("\"Index_code\":\"S0002\"", line);
+            line = Report(new IndexOperateManager(), "S0003", null, new List<BEIndexOperateDetail> { new BEIndexOperateDetail { Index_code = "S0003", Note2 = "n" } });
+            Assert.Contains("\"BEIndexOperateInfo\":null", line);
+            Assert.Contains("\"Note2\":\"n\"", line);
         }
 
         [Fact]
@@ -99,6 +104,23 @@ namespace Tests.BEProtocol
             string line = Report(new WebPlateInfoManager(), "web-5", new BEWebPlateInfo { Web_serial_number = "web-5", Plate = "钢铁", Module = "价格", Web_title = "首页" });
             Assert.StartsWith("SendWebInfo user=1001 type=User ", line);
             Assert.Contains("\"Web_title\":\"首页\"", line);
+        }
+
+        [Fact]
+        public void EachReportClosesItsConnection()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            global::BEProtocol.Consts.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            new WebPlateInfoManager().Excute(new object[] { new BEWebPlateInfo { Web_serial_number = "closed-1" } });
+            using (var collector = listener.AcceptTcpClient())
+            {
+                collector.ReceiveTimeout = 5000;
+                var received = new MemoryStream();
+                collector.GetStream().CopyTo(received);
+                Assert.Equal("closed-1", new global::EvbeZo.Packets.UserBahavior.BEWebPlateInfoRequest(received.ToArray()).BEWebPlateInfo.Web_serial_number);
+            }
+            listener.Stop();
         }
 
         [Fact]

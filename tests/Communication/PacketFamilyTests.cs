@@ -6,6 +6,7 @@ using Communication.Packets.Futures;
 using Communication.Packets.Info;
 using Communication.Packets.ListedCompany;
 using Communication.Packets.Steel;
+using Communication.Packets.User;
 using Communication.Protocol;
 using Xunit;
 
@@ -30,6 +31,12 @@ namespace Tests.Communication
             Assert.Equal("2020-02-01", req.EndDate);
             var resp = new DCPacketGetCoalIndexDataResponse(new DCPacketGetCoalIndexDataResponse(DCResultCode.Success, new DCCoalIndexData { Id = "c1", Name = "coal" }).ToBinary());
             Assert.Equal("coal", resp.CoalIndexData.Name);
+            // A list left out keeps its place, so the lists after it are read as themselves.
+            var search = new DCPacketSearchCoalPriceResponse(new DCPacketSearchCoalPriceResponse(DCResultCode.Success, null,
+                new List<DCIndexContent> { new DCIndexContent { IndexCode = "content" } }, new List<DCIndexInfo> { new DCIndexInfo { IndexCode = "info" } }).ToBinary());
+            Assert.Null(search.PriceAnalysis);
+            Assert.Equal("info", search.IndexInfoList[0].IndexCode);
+            Assert.Equal("content", search.IndexContent[0].IndexCode);
         }
 
         [Fact]
@@ -52,6 +59,10 @@ namespace Tests.Communication
             var resp = new DCPacketGetFuturesColumnResponse(new DCPacketGetFuturesColumnResponse(DCResultCode.Success, columns, "f1").ToBinary());
             Assert.Equal("f1", resp.ParentId);
             Assert.Equal("rebar", resp.DCFutureColumnsList[0].Name);
+            var index = new DCPacketGetFuturesIndexResponse(new DCPacketGetFuturesIndexResponse(DCResultCode.Success, new List<DCIndexInfo>(),
+                new List<DCIndexContent> { new DCIndexContent { IndexCode = "content" } }).ToBinary());
+            Assert.Empty(index.DCIndexInfoList);
+            Assert.Equal("content", index.DCIndexContentList[0].IndexCode);
         }
 
         [Fact]
@@ -86,6 +97,17 @@ namespace Tests.Communication
             Assert.Equal(4, resp.ExtractNum);
             Assert.Equal("t", resp.DateTimeString);
             Assert.Equal(5, resp.UserLimitList[0].UserId);
+        }
+
+        [Fact]
+        public void RepliesCarryTheCommandTheyAnswer()
+        {
+            Assert.Equal(DCProtocolCommand.NewLogin, new DCPacketNewLoginResponse(DCResultCode.Success, 1, DCUserType.User, "", "", "", DCGender.Male,
+                "", "", "", "", "", "", "", "", "", 0, 0, "", "", "", "", "", "", "", new List<ProtocolUserRights>()).Command);
+            Assert.Equal(DCProtocolCommand.GetCheckCode, new DCPacketGetCheckCodeResponse(DCResultCode.Success, DCLanguage.CHS, 1, "1234").Command);
+            Assert.Equal(DCProtocolCommand.GetHotSearchList, new DCPacketGetHotSearchResponse(DCResultCode.Success, new List<DCHotSearch>()).Command);
+            Assert.Equal(DCProtocolCommand.EnLogin, new DCPacketEnLoginResponse(DCResultCode.AccountLocked, DCUserType.User).Command);
+            Assert.Equal(DCProtocolCommand.EnExtractIndexes, new DCPacketEnExtractIndexesResponse(DCResultCode.Success, new List<DCIndexContent>(), true).Command);
         }
     }
 }

@@ -102,6 +102,10 @@ namespace Tests.Protocol
             decimal january = ironOre.Where(r => r.Month == "202401").Sum(r => r.Money);
             decimal december = ironOre.Where(r => r.Month == "202312").Sum(r => r.Money);
             Assert.Equal(((double)(january - december) / (double)december * 100).ToString("0.000") + "%", rows.Last().Money);
+            // The total's quantity carries its unit, as the country lines do.
+            decimal januaryNum = ironOre.Where(r => r.Month == "202401").Sum(r => r.Num);
+            decimal decemberNum = ironOre.Where(r => r.Month == "202312").Sum(r => r.Num);
+            Assert.Equal(((double)(januaryNum - decemberNum) / (double)decemberNum * 100).ToString("0.000") + "%", rows.Last().Num);
         }
 
         [Fact]

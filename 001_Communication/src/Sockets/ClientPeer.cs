@@ -64,6 +64,10 @@ namespace Communication.Sockets
         private byte[] _InBuffer = new byte[128];
         private NetworkStream ns;
         ManualResetEvent mre = new ManualResetEvent(false);
+        /// <summary>
+        /// 工作线程最近收到的分组
+        /// </summary>
+        private byte[] _LastPacket = new byte[0];
         #endregion
         #region Construct and Destruct
         /// <summary>
@@ -140,7 +144,7 @@ namespace Communication.Sockets
             _WantExit = true;
             if (_Client.Connected)
             {
-                ns.Close();
+                if (ns != null) ns.Close();
                 _Client.Client.Close();
                 _Client.Close();
             }
@@ -172,15 +176,14 @@ namespace Communication.Sockets
         }//End
    
         /// <summary>
-        /// 接收分组
+        /// 接收分组：等待工作线程收到的下一个分组
         /// </summary>
         public byte[] RecievePacket(int MillisecondsTimeout)
         {
-            InputQuene.Clear();
+            _LastPacket = new byte[0];
             mre.Reset();
-            ReceiveFrame();
             mre.WaitOne(MillisecondsTimeout);
-            return InputQuene.ToArray();
+            return _LastPacket;
         }
 
         public void ReceiveFrame()
@@ -193,6 +196,7 @@ namespace Communication.Sockets
         {
             NetworkStream lpNs = (NetworkStream)ar.AsyncState;
             int count = lpNs.EndRead(ar);
+            if (count <= 0) { mre.Set(); return; }
             InputQuene.AddRange(_InBuffer.Take(count));
             int offset = -1;
             int size = -1;
@@ -258,12 +262,13 @@ namespace Communication.Sockets
                                     read_again = true;
                                     break;
                                 }
-                                if (PacketRecieved == null) break;
                                 SocketDataReceivedEventArgs event_args = new SocketDataReceivedEventArgs();
                                 event_args.ReceivedData = new byte[InputQuene.Count];
                                 Array.Copy(InputQuene.ToArray(), event_args.ReceivedData, InputQuene.Count);
                                 InputQuene.RemoveRange(PacketOffset, PacketSize);
-                                PacketRecieved(this, event_args);
+                                _LastPacket = event_args.ReceivedData;
+                                mre.Set();
+                                if (PacketRecieved != null) PacketRecieved(this, event_args);
                             }
                         }
                         if (read_count <= 0) break;

@@ -56,9 +56,9 @@ namespace Communication.Sockets
             }
         }
         /// <summary>
-        /// KAP检测计数器超时时长（单位：秒）
+        /// KAP检测计数器超时时长（单位：秒），默认为60秒
         /// </summary>
-        public uint KAPCheckingTimeOut { get; set; }
+        public uint KAPCheckingTimeOut { get; set; } = 60;
         /// <summary>
         /// 获取当前连接连带的编号
         /// </summary>
@@ -122,8 +122,7 @@ namespace Communication.Sockets
 /// <param name="ConnectionId">ConnectionID</param>
         public TCPConnection(TcpClient Client, UInt64 ConnectionId)
         {
-            string[] temp = Client.Client.RemoteEndPoint.ToString().Split(new char[]{':'},StringSplitOptions.RemoveEmptyEntries);
-            _RemoteEndPoint = new IPEndPoint(IPAddress.Parse(temp[0]), Convert.ToInt32(temp[1]));            
+            _RemoteEndPoint = (IPEndPoint)Client.Client.RemoteEndPoint;
             this._Client = Client;
             _ConnectionID = ConnectionId;
             if (Connected != null)
@@ -228,15 +227,16 @@ namespace Communication.Sockets
                     if (InputQuene.Count < 6) continue;
                     int PacketOffset = -1;
                     int PacketSize = -1;
-                    if (DCPacket.VerifyFrame(InputQuene, out PacketOffset, out PacketSize) != DCFrameVerifyResult.OK) continue;
-                    if (PacketRecieved != null)
+                    while (DCPacket.VerifyFrame(InputQuene, out PacketOffset, out PacketSize) == DCFrameVerifyResult.OK)
                     {
-                        SocketDataReceivedEventArgs event_args = new SocketDataReceivedEventArgs();
-                        event_args.Connection = this;
-                        event_args.ReceivedData = InputQuene.ToArray();
-                        PacketRecieved(this, event_args);
-
-                        InputQuene.RemoveRange(0, PacketSize);
+                        if (PacketRecieved != null)
+                        {
+                            SocketDataReceivedEventArgs event_args = new SocketDataReceivedEventArgs();
+                            event_args.Connection = this;
+                            event_args.ReceivedData = InputQuene.ToArray();
+                            PacketRecieved(this, event_args);
+                        }
+                        InputQuene.RemoveRange(0, PacketOffset + PacketSize);
                     }
 
                 }

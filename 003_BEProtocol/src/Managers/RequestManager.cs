@@ -6,7 +6,7 @@ namespace BEProtocol.Managers
 {
     /// <summary>
     /// Connects in the constructor, so each instance is bound to one host and port from creation;
-    /// Request only sends.
+    /// Request sends once and closes the connection.
     /// </summary>
     public class RequestManager
     {
@@ -31,6 +31,7 @@ namespace BEProtocol.Managers
                 {
                     var data = Packet.ToBinary();
                     client.Send(data);
+                    client.Disconnect();
                 }
             }
             catch(Exception e)

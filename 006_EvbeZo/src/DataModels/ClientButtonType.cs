@@ -442,7 +442,7 @@ namespace EvbeZo.DataModels
 
             public const String Web_宏观_逻辑图集_中国经济_投资 = "005002005001003";
 
-            public const String Web_宏观_逻辑图集_中国经济_PIMI = "00500200500104";
+            public const String Web_宏观_逻辑图集_中国经济_PIMI = "005002005001004";
 
             public const String Web_宏观_逻辑图集_中国经济_物价指数 = "005002005001005";
 

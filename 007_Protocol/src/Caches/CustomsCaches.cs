@@ -325,10 +325,10 @@ namespace Protocol.Caches
                     {
                         // Growth is (current - previous) / previous * 100 with three decimals,
                         // e.g. 110 against 100 gives "10.000%". Values already formatted with
-                        // thousand separators are parsed again here, and a previous value of 0
-                        // gives infinity or NaN rather than an exception.
-                        customsPatchData.Num = ((Convert.ToDouble(currCustomsData.Num) - Convert.ToDouble(customsData.Num)) / Convert.ToDouble(customsData.Num) * 100).ToString("0.000") + "%";
-                        customsPatchData.Cnum = ((Convert.ToDouble(currCustomsData.Cnum) - Convert.ToDouble(customsData.Cnum)) / Convert.ToDouble(customsData.Cnum) * 100).ToString("0.000") + "%";
+                        // thousand separators are parsed again here, quantities without their unit
+                        // suffix, and a previous value of 0 gives infinity or NaN rather than an exception.
+                        customsPatchData.Num = ((Convert.ToDouble(currCustomsData.Num.Split('(')[0]) - Convert.ToDouble(customsData.Num)) / Convert.ToDouble(customsData.Num) * 100).ToString("0.000") + "%";
+                        customsPatchData.Cnum = ((Convert.ToDouble(currCustomsData.Cnum.Split('(')[0]) - Convert.ToDouble(customsData.Cnum)) / Convert.ToDouble(customsData.Cnum) * 100).ToString("0.000") + "%";
                         customsPatchData.Cmoney = ((Convert.ToDouble(currCustomsData.Cmoney) - Convert.ToDouble(customsData.Cmoney)) / Convert.ToDouble(customsData.Cmoney) * 100).ToString("0.000") + "%";
                         customsPatchData.Money = ((Convert.ToDouble(currCustomsData.Money) - Convert.ToDouble(customsData.Money)) / Convert.ToDouble(customsData.Money) * 100).ToString("0.000") + "%";
                     }

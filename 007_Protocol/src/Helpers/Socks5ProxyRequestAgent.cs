@@ -80,21 +80,24 @@ namespace Protocol.Helpers
 
             var frameCount = HighLevelCache.GetFrameCount(packet.Identifer);
 
-            if (frameCount == packet.FrameCount)
+            lock (ResetEvents)
             {
-                // The indexer throws KeyNotFoundException if a frame arrives for an identifier
-                // that has no registered event.
-                ResetEvents[packet.Identifer].Set();
+                // A frame for an identifier that has no registered event is left in the cache.
+                if (frameCount == packet.FrameCount && ResetEvents.ContainsKey(packet.Identifer))
+                {
+                    ResetEvents[packet.Identifer].Set();
+                }
             }
 
-            if (ProgressDisplay != null)
+            ProgressBar progressDisplay = ProgressDisplay;
+            if (progressDisplay != null)
             {
                 // Progress is marshalled to the bar's UI thread because this handler runs on the
                 // socket's thread.
-                ProgressDisplay.Dispatcher.BeginInvoke(new Action(() =>
+                progressDisplay.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    ProgressDisplay.Maximum = packet.FrameCount;
-                    ProgressDisplay.Value = packet.FrameSeq;
+                    progressDisplay.Maximum = packet.FrameCount;
+                    progressDisplay.Value = packet.FrameSeq;
                 }));
             }
         }
@@ -135,7 +138,7 @@ namespace Protocol.Helpers
 
                     // Add throws if the same identifier is already registered. Nothing in this
                     // method removes the entry, so reusing an identifier fails on the second call.
-                    ResetEvents.Add(packet.Identifer, new ManualResetEvent(false));
+                    lock (ResetEvents) ResetEvents.Add(packet.Identifer, new ManualResetEvent(false));
                     //思想：1.先结合用户名，密码与代理服务器建立通讯
                     //      2.再将请求的IP与Port送到代理服务器
                     //      3.将要发送的信息转发到代理服务器

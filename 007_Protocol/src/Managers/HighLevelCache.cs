@@ -42,11 +42,14 @@ namespace Protocol.Managers
 
         public static void Remove(uint PacketID)
         {
-            if (cacheDic.ContainsKey(PacketID))
+            lock (SyncRoot)
             {
-                Dictionary<ushort, List<byte>> Dic = cacheDic[PacketID];
-                Dic.Clear();
-                cacheDic.Remove(PacketID);
+                if (cacheDic.ContainsKey(PacketID))
+                {
+                    Dictionary<ushort, List<byte>> Dic = cacheDic[PacketID];
+                    Dic.Clear();
+                    cacheDic.Remove(PacketID);
+                }
             }
         }
 
@@ -76,17 +79,20 @@ namespace Protocol.Managers
         {
             List<byte> PacketData = null;
 
-            if (cacheDic.ContainsKey(PacketID))
+            lock (SyncRoot)
             {
-                PacketData = new List<byte>();
-
-                Dictionary<ushort, List<byte>> FramesDic = cacheDic[PacketID];
-                List<ushort> FrameSeqList = FramesDic.Keys.ToList<ushort>();
-                FrameSeqList.Sort();
-
-                foreach (ushort FrameSeq in FrameSeqList)
+                if (cacheDic.ContainsKey(PacketID))
                 {
-                    PacketData.AddRange(FramesDic[FrameSeq]);
+                    PacketData = new List<byte>();
+
+                    Dictionary<ushort, List<byte>> FramesDic = cacheDic[PacketID];
+                    List<ushort> FrameSeqList = FramesDic.Keys.ToList<ushort>();
+                    FrameSeqList.Sort();
+
+                    foreach (ushort FrameSeq in FrameSeqList)
+                    {
+                        PacketData.AddRange(FramesDic[FrameSeq]);
+                    }
                 }
             }
 

@@ -53,20 +53,23 @@ namespace Protocol.Managers
             DCPacket packet = new DCPacket(e.ReceivedData);            
             HighLevelCache.AddFrame(packet.Identifer, packet.FrameSeq, packet.Data);
             int fc = HighLevelCache.GetFrameCount(packet.Identifer);
-            if (fc == packet.FrameCount)
+            lock (ResetEvents)
             {
-                // Throws if no event exists for the identifier, for example a reply to a request
-                // that was never sent here.
-                ResetEvents[packet.Identifer].Set();
+                // A reply to a request that was never sent here has no event and is left in the cache.
+                if (fc == packet.FrameCount && ResetEvents.ContainsKey(packet.Identifer))
+                {
+                    ResetEvents[packet.Identifer].Set();
+                }
             }
-            if (this.ProgressDisplay != null)
+            ProgressBar progressDisplay = this.ProgressDisplay;
+            if (progressDisplay != null)
             {
                 // Progress is marshalled to the UI thread because frames arrive on the socket
                 // thread.
-                ProgressDisplay.Dispatcher.BeginInvoke(new Action(()=>
+                progressDisplay.Dispatcher.BeginInvoke(new Action(()=>
                 {
-                    ProgressDisplay.Maximum = packet.FrameCount;
-                    ProgressDisplay.Value = packet.FrameSeq;                
+                    progressDisplay.Maximum = packet.FrameCount;
+                    progressDisplay.Value = packet.FrameSeq;                
                 }));                
             }                        
         }
@@ -97,7 +100,7 @@ namespace Protocol.Managers
                     this.ProgressDisplay = ProgressDisplay;
                     // Dictionary.Add throws if an identifier is reused while its entry is still
                     // present, and entries are never removed here.
-                    ResetEvents.Add(myPacket.Identifer, new ManualResetEvent(false));
+                    lock (ResetEvents) ResetEvents.Add(myPacket.Identifer, new ManualResetEvent(false));
                     log.Debug("Tcp Begin to send message. ");
                     client.Send(myPacket.ToBinary());
 

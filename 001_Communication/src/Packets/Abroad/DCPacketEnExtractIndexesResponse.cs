@@ -50,7 +50,7 @@ namespace Communication.Packets.Abroad
             Byte[] CompressedRawData = CompressionUtil.Compress(lstData.ToArray());
             Byte[] EncryptedRawData = DESUtil.Encrypt(CompressedRawData, _EncryptKey);
 
-            this.Init(DCPacket.GetIdentifer(), DCProtocolCommand.ExtractIndexes, 1, 0, EncryptedRawData);
+            this.Init(DCPacket.GetIdentifer(), DCProtocolCommand.EnExtractIndexes, 1, 0, EncryptedRawData);
         }
 
         public DCPacketEnExtractIndexesResponse(Byte[] Data)

@@ -51,7 +51,7 @@ namespace Communication.Packets.Abroad
         public DCPacketEnLoginResponse(DCResultCode ResultCode, DCUserType UserType)
         {
             byte[] data = this.CreateBinaryData(ResultCode, (UInt64)0, UserType, "", "", "", DCGender.Male, "", "", "", "", "", "", "", "", "", (Int64)0, (int)0, "", "", "", "", "", "", "", new List<ProtocolUserRights>());
-            this.Init(DCPacket.GetIdentifer(), DCProtocolCommand.NewLogin, 1, 0, data);
+            this.Init(DCPacket.GetIdentifer(), DCProtocolCommand.EnLogin, 1, 0, data);
         }
 
         public DCPacketEnLoginResponse(DCResultCode ResultCode, UInt64 UserID, DCUserType UserType, string CompanyName, string UserName, string Name, DCGender Gender, string Title, string AdminName, string AdminPhone, string AdminMobile, string AdminEmail, string TimeInterval, string UserPhone, string UserMobile, string UserEmail, Int64 RegisterTime, int Status, string Fax, string Country, string State, string City, string Address, string Department, string UserQQ, List<ProtocolUserRights> UserRights)

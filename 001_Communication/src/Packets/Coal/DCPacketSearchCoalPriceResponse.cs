@@ -65,15 +65,15 @@ namespace Communication.Packets.Coal
             {
                 s = JsonHelper.ToJson(priceAnalysis);
                 response.AddRange(Encoding.UTF8.GetBytes(s));
-                response.Add(0);
             }
+            response.Add(0);
 
             if (indexInfoList != null)
             {
                 s = JsonHelper.ToJson(indexInfoList);
                 response.AddRange(Encoding.UTF8.GetBytes(s));
-                response.Add(0);
             }
+            response.Add(0);
 
             if (indexContent != null)
             {

@@ -62,7 +62,7 @@ namespace Communication.Packets.Data
                 byte[] number = decyptData.Skip(index).Take(4).ToArray();
                 i = BitConverter.ToInt32(number, 0);
                 index += 4;
-                for (int j = 0; j < i; j++)
+                for (int j = 0; j < i && index < decyptData.Length; j++)
                 {
                     number = decyptData.Skip(index).TakeWhile(value => value != 0).ToArray();
                     list.Add(Encoding.UTF8.GetString(number));

@@ -42,7 +42,7 @@ namespace Communication.Packets.Data
                 keywordCount = BitConverter.ToInt32(bTemp, 0);
                 index += 4;
 
-                for (int i = 0; i < keywordCount; i++)
+                for (int i = 0; i < keywordCount && index < bResult.Length; i++)
                 {
                     bTemp = bResult.Skip(index).TakeWhile(value => value != 0x00).ToArray();
 
@@ -62,7 +62,7 @@ namespace Communication.Packets.Data
                 keywordCount = BitConverter.ToInt32(bTemp, 0);
                 index += 4;
 
-                for (int i = 0; i < keywordCount; i++)
+                for (int i = 0; i < keywordCount && index < bResult.Length; i++)
                 {
                     bTemp = bResult.Skip(index).TakeWhile(value => value != 0x00).ToArray();
 
@@ -82,7 +82,7 @@ namespace Communication.Packets.Data
                 keywordCount = BitConverter.ToInt32(bTemp, 0);
                 index += 4;
 
-                for (int i = 0; i < keywordCount; i++)
+                for (int i = 0; i < keywordCount && index < bResult.Length; i++)
                 {
                     bTemp = bResult.Skip(index).TakeWhile(value => value != 0x00).ToArray();
 

@@ -72,8 +72,8 @@ namespace Communication.Packets.Futures
             {
                 string str = JsonHelper.ToJson(indexInfoList);
                 buffer.AddRange(Encoding.UTF8.GetBytes(str));
-                buffer.Add((byte)0);
             }
+            buffer.Add((byte)0);
 
             if (indexContentList != null && indexContentList.Count > 0)
             {

@@ -62,7 +62,7 @@ namespace Communication.Packets.User
             data = DESUtil.Encrypt(buffer.ToArray(), _EncryptKey);
 
             // 初始化
-            this.Init(DCPacket.GetIdentifer(), DCProtocolCommand.RetrieveTemplate, 1, 0, data);
+            this.Init(DCPacket.GetIdentifer(), DCProtocolCommand.GetCheckCode, 1, 0, data);
         }
 
         #endregion

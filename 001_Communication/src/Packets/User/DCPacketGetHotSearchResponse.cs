@@ -30,7 +30,7 @@ namespace Communication.Packets.User
             byte[] data = CreateBinaryData(ResultCode, new List<DCHotSearch>());
 
             // 初始化
-            this.Init(DCPacket.GetIdentifer(), DCProtocolCommand.GetServiceList, 1, 0, data);
+            this.Init(DCPacket.GetIdentifer(), DCProtocolCommand.GetHotSearchList, 1, 0, data);
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace Communication.Packets.User
             byte[] data = CreateBinaryData(ResultCode, HotSearch);
 
             // 初始化
-            this.Init(DCPacket.GetIdentifer(), DCProtocolCommand.GetServiceList, 1, 0, data);
+            this.Init(DCPacket.GetIdentifer(), DCProtocolCommand.GetHotSearchList, 1, 0, data);
         }
 
         /// <summary>

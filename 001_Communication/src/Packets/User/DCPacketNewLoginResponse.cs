@@ -81,7 +81,7 @@ namespace Communication.Packets.User
                 UserName, Name, Gender, Title,AdminName,AdminPhone,AdminMobile,AdminEmail,TimeInterval,
                 UserPhone,UserMobile,UserEmail,RegisterTime,Status,Fax,Country,State,City,
                 Address,Department,UserQQ,UserRights,IsIpFlag);
-            this.Init(DCPacket.GetIdentifer(), DCProtocolCommand.Login, 0x01, 0, Data);
+            this.Init(DCPacket.GetIdentifer(), DCProtocolCommand.NewLogin, 0x01, 0, Data);
         }
 
         public DCPacketNewLoginResponse(byte[] Data)

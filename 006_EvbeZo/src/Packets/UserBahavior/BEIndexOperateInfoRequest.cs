@@ -128,8 +128,8 @@ namespace EvbeZo.Packets.UserBahavior
             {
                 string json = JsonHelper.ToJson(bEIndexOperateInfo);
                 list.AddRange(Encoding.UTF8.GetBytes(json));
-                list.Add(0);
             }
+            list.Add(0);
             var count = bEIndexOperateDetails == null ? 0 : bEIndexOperateDetails.Count;
             list.AddRange(BitConverter.GetBytes(count));
 
