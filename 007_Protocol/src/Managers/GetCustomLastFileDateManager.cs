@@ -32,7 +32,7 @@ namespace Protocol.Managers
             }
             
             DCPacketGetLastFileDateResponse resp = new DCPacketGetLastFileDateResponse(packetData);
-            if (resp != null)
+            if (resp.ResultCode == DCResultCode.Success)
             {
                 result.Content = resp.FileDate;
                 result.IsSucceed = true;
