@@ -51,10 +51,9 @@ namespace DataServer
                 relay.Stop();
                 connection.PacketRecieved += (sender, e) => onFrame(connection, e.ReceivedData);
                 // What the connection sends comes back through the feed. When either end hangs up, both are closed, and
-                // closing the feed ends the connection's reading thread.
-                Action<Task> hangUp = copy => { feed.Close(); client.Close(); };
-                client.GetStream().CopyToAsync(feed.GetStream()).ContinueWith(hangUp);
-                feed.GetStream().CopyToAsync(client.GetStream()).ContinueWith(hangUp);
+                // closing the feed ends the connection's reading thread. Both copies start before either can end.
+                NetworkStream fromClient = client.GetStream(), fromFeed = feed.GetStream();
+                Task.WhenAny(fromClient.CopyToAsync(fromFeed), fromFeed.CopyToAsync(fromClient)).ContinueWith(copy => { feed.Close(); client.Close(); });
             }
         }
 
