@@ -128,11 +128,7 @@ namespace EvbeZo.DataModels
             public const String 数据页面_右击_具体数据区域_列求和 = "002037";
             public const String 数据页面_右击_具体数据区域_列平均 = "002038";
             public const String 数据页面_右击_具体数据区域_数据定位 = "002039";
-            /// <summary>
-            /// The value here is compared by string only. Any two members holding the same string
-            /// cannot be told apart in the reported data.
-            /// </summary>
-            public const String 数据页面_右击_具体数据区域_数据统计 = "002031";
+            public const String 数据页面_右击_具体数据区域_数据统计 = "002040";
             public const String 数据页面_右击_具体数据区域_数据还原 = "002042";
             public const String 数据页面_右击_具体数据区域_复制数据 = "002043";
             public const String 数据页面_右击_具体数据区域_导出数据 = "002044";
