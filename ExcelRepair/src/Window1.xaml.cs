@@ -37,12 +37,12 @@ namespace ExcelRepair {
 
         //excel修复
         public void ExcelRepair() {
-            this.CheckDisalbledItem();
+            this.CheckDisabledItem();
             this.CheckRegister();
         }
 
         // 查找注册表禁用项
-        private void CheckDisalbledItem() {
+        private void CheckDisabledItem() {
             string keyStr = @"Software\Microsoft\Office";
 
             // 查找HKEY_Office项
