@@ -15,9 +15,9 @@ namespace Launcher
         {
             base.OnStartup(e);
 
-            ValidatInstance();
+            ValidateInstance();
         }
-        void ValidatInstance()
+        void ValidateInstance()
         {
             bool isProcess = Process.GetProcesses().ToList().Where(l => l.ProcessName.Contains("LanleFen")).ToList().Count > 0;
             if (isProcess)

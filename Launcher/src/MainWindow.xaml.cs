@@ -123,9 +123,8 @@ namespace Launcher
 
         string GetFileNameFromPNode(string filepath)
         {
-            string node_Path_file = filepath;
-            string relativePath = -1 == node_Path_file.IndexOf("\\") ? "" : node_Path_file.Substring(0, node_Path_file.LastIndexOf("\\")) + "\\";
-            string fileNameTemp = GetDESDecrypt(string.IsNullOrEmpty(relativePath) ? node_Path_file : node_Path_file.Replace(relativePath, ""), _Key);
+            string relativePath = -1 == filepath.IndexOf("\\") ? "" : filepath.Substring(0, filepath.LastIndexOf("\\")) + "\\";
+            string fileNameTemp = GetDESDecrypt(string.IsNullOrEmpty(relativePath) ? filepath : filepath.Replace(relativePath, ""), _Key);
 
 
             string node_Path = string.Format("{0}{1}", relativePath, fileNameTemp);
@@ -349,13 +348,13 @@ namespace Launcher
                 }
 
 
-                int downwSize = (int)((_DownSize + size) / 1024);
-                lbRemains.Text = "总共：" + (_TotalSize / 1024) + "KB，已下载：" + downwSize +
+                int downloadedSize = (int)((_DownSize + size) / 1024);
+                lbRemains.Text = "总共：" + (_TotalSize / 1024) + "KB，已下载：" + downloadedSize +
                "KB，剩余：" + _TotalCount + "个文件";
 
-                int downPrecent = (int)Math.Floor((((double)(_DownSize + size) / (double)_TotalSize) * 100));
+                int downPercent = (int)Math.Floor((((double)(_DownSize + size) / (double)_TotalSize) * 100));
 
-                int pvalue = downPrecent > 100 ? 100 : downPrecent;
+                int pvalue = downPercent > 100 ? 100 : downPercent;
                 if (pvalue > progressDown.Value)
                 {
                     progressDown.Value = pvalue;
@@ -405,14 +404,14 @@ namespace Launcher
                     //在指定目录创建该对象并写入数据
                     if (File.Exists(filepath))
                         File.Delete(filepath);
-                    using (FileStream investor = new FileStream(filepath, FileMode.OpenOrCreate, System.Security.AccessControl.FileSystemRights.FullControl, FileShare.None, 1024 * 10, FileOptions.None))
+                    using (FileStream fileStream = new FileStream(filepath, FileMode.OpenOrCreate, System.Security.AccessControl.FileSystemRights.FullControl, FileShare.None, 1024 * 10, FileOptions.None))
                     {
                         byte[] btContent = new byte[1024 * 10];
                         int intSize = 1;
                         while (intSize > 0)
                         {
                             intSize = stream.Read(btContent, 0, 1024 * 10);
-                            investor.Write(btContent, 0, intSize);
+                            fileStream.Write(btContent, 0, intSize);
 
                             if (progress != null)
                                 progress(intSize);
