@@ -13,12 +13,12 @@ namespace BEProtocol.Managers
         /// </summary>
         public DCUserType Convert(string usertype)
         {
-            DCUserType _dulog;
+            DCUserType userType;
             // TryParse also accepts numeric strings, so "5" parses even when no member has that
             // value.
-            if(Enum.TryParse(usertype, out _dulog))
+            if(Enum.TryParse(usertype, out userType))
             {
-                return(DCUserType)Enum.Parse(typeof(DCUserType), usertype);
+                return userType;
             }
             else
             {
