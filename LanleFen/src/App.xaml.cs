@@ -28,7 +28,7 @@ namespace LanleFen
             ci.DateTimeFormat.LongTimePattern = "";
             Thread.CurrentThread.CurrentCulture = ci;
             DispatcherUnhandledException += new DispatcherUnhandledExceptionEventHandler(Application_DispatcherUnhandledException);
-            ValidatInstance();
+            ValidateInstance();
             // 如果组件不能加载退出系统
             if (!CheckVCEnvironment())
             {
@@ -83,11 +83,11 @@ namespace LanleFen
         }
 
         //保证进程唯一
-        private void ValidatInstance()
+        private void ValidateInstance()
         {
-            bool r;
-            this.mutex = new Mutex(false, "LanleFen.exe", out r);
-            if (!r)
+            bool createNew;
+            this.mutex = new Mutex(false, "LanleFen.exe", out createNew);
+            if (!createNew)
             {
                 MessageBox.Show("检测到程序已经运行!", "提示");
                 System.Environment.Exit(0);

@@ -21,11 +21,11 @@ namespace LanleFen
                 Pellato.Data.Help.Const.OwnerWindow = this;
                 this.GetAutoLoginFile();
                 //校验海关 同时必须下载完成
-                var cusomtsd = CustomsCaches.GetServiceTimeStamp();
+                var customsDicModel = CustomsCaches.GetServiceTimeStamp();
                
                 bool UpdateFlag = false;
                 #region 判断是否需要更新海关品类编号  Scode
-                if (!LanleFen.Customs.CustomCheckHelper.ValidateCustomsScodeVersion(cusomtsd.LastAccess.ToString()) ||
+                if (!LanleFen.Customs.CustomCheckHelper.ValidateCustomsScodeVersion(customsDicModel.LastAccess.ToString()) ||
                         !Pellato.Data.Models.CustmosHelper.IsCustomsScodeExists())
                 {
                    UpdateFlag = true;
@@ -33,7 +33,7 @@ namespace LanleFen
                 #endregion
 
                 #region 判断是否需要更新海关品类类型 Class
-                else if(!LanleFen.Customs.CustomCheckHelper.ValidateCustomsClassVersion(cusomtsd.Field_1) ||
+                else if(!LanleFen.Customs.CustomCheckHelper.ValidateCustomsClassVersion(customsDicModel.Field_1) ||
                         !Pellato.Data.Models.CustmosHelper.IsCustomsClassExists())
                 {
                     UpdateFlag = true;
@@ -63,8 +63,8 @@ namespace LanleFen
                 try
                 {
                     var s = File.ReadAllText(Const.UserInfoPath);
-                    var ss= new AutoLoginKeyHelper();
-                    s=ss.DESDecrypt(s, ss.desKey);
+                    var keyHelper= new AutoLoginKeyHelper();
+                    s=keyHelper.DESDecrypt(s, keyHelper.desKey);
                     CachesClass.LoginInfo = XmlHelper.StringToObject<UserCacheModel>(s);
                 }
                 catch (Exception)

@@ -58,55 +58,55 @@ namespace LanleFen
             {
                 lbRemains.Text = "正在更新海关基础数据.......";
             }));
-            var cusomtsd = CustomsCaches.GetServiceTimeStamp();
+            var customsDicModel = CustomsCaches.GetServiceTimeStamp();
 
             bool Flag = false;//是否需要重新save
             CustomsDicModel cdm = null;
             #region 判断是否需要更新海关品类编号  Scode
-            if (!CustomCheckHelper.ValidateCustomsScodeVersion(cusomtsd.LastAccess.ToString()) ||
+            if (!CustomCheckHelper.ValidateCustomsScodeVersion(customsDicModel.LastAccess.ToString()) ||
                     !Pellato.Data.Models.CustmosHelper.IsCustomsScodeExists())
             {
                 cdm = CustomsCaches.GetCustomsScode();
-                cusomtsd.dicDCBreed = cdm.dicDCBreed;
+                customsDicModel.dicDCBreed = cdm.dicDCBreed;
                 Flag = true;
             }
             else
             {
                 cdm = CustomCheckHelper.InitCustomsScode();
-                cusomtsd.dicDCBreed = cdm.dicDCBreed;
+                customsDicModel.dicDCBreed = cdm.dicDCBreed;
             }
             System.Threading.Thread.Sleep(200);
             ProgressAnimation(30);
             #endregion
 
             #region 判断是否需要更新海关品类类型 Class
-            if (!CustomCheckHelper.ValidateCustomsClassVersion(cusomtsd.Field_1) ||
+            if (!CustomCheckHelper.ValidateCustomsClassVersion(customsDicModel.Field_1) ||
                     !Pellato.Data.Models.CustmosHelper.IsCustomsClassExists())
             {
                 cdm = CustomsCaches.GetCustomsClass();
-                cusomtsd.dicDCBreedClass = cdm.dicDCBreedClass;
+                customsDicModel.dicDCBreedClass = cdm.dicDCBreedClass;
                 Flag = true;
             }
             else
             {
                 cdm = CustomCheckHelper.InitCustomsClass();
-                cusomtsd.dicDCBreedClass = cdm.dicDCBreedClass;
+                customsDicModel.dicDCBreedClass = cdm.dicDCBreedClass;
             }
             ProgressAnimation(60);
             #endregion
 
             #region 更新国家地区信息
             var cusBase = CustomsCaches.GetCustomsBase();
-            cusomtsd.listDCCountry = cusBase.listDCCountry;
-            cusomtsd.listDCCustoms = cusBase.listDCCustoms;
-            cusomtsd.listDCProvince = cusBase.listDCProvince;
-            cusomtsd.listDCTrade = cusBase.listDCTrade;
+            customsDicModel.listDCCountry = cusBase.listDCCountry;
+            customsDicModel.listDCCustoms = cusBase.listDCCustoms;
+            customsDicModel.listDCProvince = cusBase.listDCProvince;
+            customsDicModel.listDCTrade = cusBase.listDCTrade;
             #endregion
 
             #region 保存海关Dic
             if (Flag)
             {
-                CustomCheckHelper.SaveCustomsDic(cusomtsd);
+                CustomCheckHelper.SaveCustomsDic(customsDicModel);
             }
             #endregion
 
