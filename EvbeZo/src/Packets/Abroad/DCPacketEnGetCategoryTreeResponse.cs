@@ -24,116 +24,116 @@ namespace EvbeZo.Packets.Abroad
         {
             DCCategoryInfoList = new List<DCCategoryInfo>();
             DCIndexInfoList = new List<DCNewIndexInfo>();
-            byte[] EncryData = DESUtil.Decrypt(this.Data.ToArray(), _EncryptKey);
-            EncryData = CompressionUtil.Decompress(EncryData);
-            this.ResultCode = (DCResultCode)EncryData[0];
+            byte[] DecryptedData = DESUtil.Decrypt(this.Data.ToArray(), _EncryptKey);
+            DecryptedData = CompressionUtil.Decompress(DecryptedData);
+            this.ResultCode = (DCResultCode)DecryptedData[0];
             int ItemStartSize = 1;
 
-            byte[] parentIdData = EncryData.Skip(ItemStartSize).Take(8).ToArray();
+            byte[] parentIdData = DecryptedData.Skip(ItemStartSize).Take(8).ToArray();
             this.ParentId = BitConverter.ToUInt64(parentIdData, 0);
             ItemStartSize = ItemStartSize + 8;
 
-            byte[] sizeData = EncryData.Skip(ItemStartSize).Take(4).ToArray();
+            byte[] sizeData = DecryptedData.Skip(ItemStartSize).Take(4).ToArray();
             int listCount = BitConverter.ToInt32(sizeData, 0);
             ItemStartSize = ItemStartSize + 4;
             for (int i = 0; i < listCount; i++)
             {
                 DCCategoryInfo categoryInfo = new DCCategoryInfo();
 
-                byte[] tempData2 = EncryData.Skip(ItemStartSize).Take(1).ToArray();
+                byte[] tempData2 = DecryptedData.Skip(ItemStartSize).Take(1).ToArray();
                 categoryInfo.IsLastNode = BitConverter.ToBoolean(tempData2, 0);
                 ItemStartSize = ItemStartSize + 1;
 
-                byte[] tempData3 = EncryData.Skip(ItemStartSize).Take(8).ToArray();
+                byte[] tempData3 = DecryptedData.Skip(ItemStartSize).Take(8).ToArray();
                 categoryInfo.Id = BitConverter.ToInt64(tempData3, 0);
                 ItemStartSize = ItemStartSize + 8;
 
-                byte[] tempData4 = EncryData.Skip(ItemStartSize).Take(4).ToArray();
+                byte[] tempData4 = DecryptedData.Skip(ItemStartSize).Take(4).ToArray();
                 categoryInfo.Priority = BitConverter.ToInt32(tempData4, 0);
                 ItemStartSize = ItemStartSize + 4;
 
-                byte[] tempData5 = EncryData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
+                byte[] tempData5 = DecryptedData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
                 categoryInfo.EnDescription = Encoding.UTF8.GetString(tempData5);
                 ItemStartSize = ItemStartSize + tempData5.Length + 1;
 
-                byte[] tempData6 = EncryData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
+                byte[] tempData6 = DecryptedData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
                 categoryInfo.EnName = Encoding.UTF8.GetString(tempData6);
                 ItemStartSize = ItemStartSize + tempData6.Length + 1;
 
-                byte[] tempData7 = EncryData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
+                byte[] tempData7 = DecryptedData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
                 categoryInfo.EnShowName = Encoding.UTF8.GetString(tempData7);
                 ItemStartSize = ItemStartSize + tempData7.Length + 1;
                 DCCategoryInfoList.Add(categoryInfo);
             }
 
-            byte[] sizeData2 = EncryData.Skip(ItemStartSize).Take(4).ToArray();
+            byte[] sizeData2 = DecryptedData.Skip(ItemStartSize).Take(4).ToArray();
             int listCount2 = BitConverter.ToInt32(sizeData2, 0);
             ItemStartSize = ItemStartSize + 4;
             for (int j = 0; j < listCount2; j++)
             {
                 DCNewIndexInfo indexInfo = new DCNewIndexInfo();
 
-                byte[] tempData2 = EncryData.Skip(ItemStartSize).Take(1).ToArray();
+                byte[] tempData2 = DecryptedData.Skip(ItemStartSize).Take(1).ToArray();
                 indexInfo.RelatedInfo = BitConverter.ToBoolean(tempData2, 0);
                 ItemStartSize = ItemStartSize + 1;
 
-                byte[] tempData3 = EncryData.Skip(ItemStartSize).Take(1).ToArray();
+                byte[] tempData3 = DecryptedData.Skip(ItemStartSize).Take(1).ToArray();
                 indexInfo.RelatedReport = BitConverter.ToBoolean(tempData3, 0);
                 ItemStartSize = ItemStartSize + 1;
 
-                byte[] tempData4 = EncryData.Skip(ItemStartSize).Take(4).ToArray();
+                byte[] tempData4 = DecryptedData.Skip(ItemStartSize).Take(4).ToArray();
                 indexInfo.DataType = BitConverter.ToInt32(tempData4, 0);
                 ItemStartSize = ItemStartSize + 4;
 
-                byte[] tempData5 = EncryData.Skip(ItemStartSize).Take(4).ToArray();
+                byte[] tempData5 = DecryptedData.Skip(ItemStartSize).Take(4).ToArray();
                 indexInfo.UpdateStatus = BitConverter.ToInt32(tempData5, 0);
                 ItemStartSize = ItemStartSize + 4;
 
-                byte[] tempData6 = EncryData.Skip(ItemStartSize).Take(4).ToArray();
+                byte[] tempData6 = DecryptedData.Skip(ItemStartSize).Take(4).ToArray();
                 indexInfo.ReleaseCycle = BitConverter.ToInt32(tempData6, 0);
                 ItemStartSize = ItemStartSize + 4;
 
-                byte[] tempData7 = EncryData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
+                byte[] tempData7 = DecryptedData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
                 indexInfo.EnDescription = Encoding.UTF8.GetString(tempData7);
                 ItemStartSize = ItemStartSize + tempData7.Length + 1;
 
-                byte[] tempData8 = EncryData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
+                byte[] tempData8 = DecryptedData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
                 indexInfo.IndexCode = Encoding.UTF8.GetString(tempData8);
                 ItemStartSize = ItemStartSize + tempData8.Length + 1;
 
-                byte[] tempData9 = EncryData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
+                byte[] tempData9 = DecryptedData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
                 indexInfo.EnKeywords = Encoding.UTF8.GetString(tempData9);
                 ItemStartSize = ItemStartSize + tempData9.Length + 1;
 
-                byte[] tempData10 = EncryData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
+                byte[] tempData10 = DecryptedData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
                 indexInfo.EnName = Encoding.UTF8.GetString(tempData10);
                 ItemStartSize = ItemStartSize + tempData10.Length + 1;
 
-                byte[] tempData11 = EncryData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
+                byte[] tempData11 = DecryptedData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
                 indexInfo.EnShowName = Encoding.UTF8.GetString(tempData11);
                 ItemStartSize = ItemStartSize + tempData11.Length + 1;
 
-                byte[] tempData12 = EncryData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
+                byte[] tempData12 = DecryptedData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
                 indexInfo.EnSourceName = Encoding.UTF8.GetString(tempData12);
                 ItemStartSize = ItemStartSize + tempData12.Length + 1;
 
-                byte[] tempData13 = EncryData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
+                byte[] tempData13 = DecryptedData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
                 indexInfo.EnUpdateDesc = Encoding.UTF8.GetString(tempData13);
                 ItemStartSize = ItemStartSize + tempData13.Length + 1;
 
-                byte[] tempData14 = EncryData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
+                byte[] tempData14 = DecryptedData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
                 indexInfo.DataStartDate = Encoding.UTF8.GetString(tempData14);
                 ItemStartSize = ItemStartSize + tempData14.Length + 1;
 
-                byte[] tempData15 = EncryData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
+                byte[] tempData15 = DecryptedData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
                 indexInfo.DataEndDate = Encoding.UTF8.GetString(tempData15);
                 ItemStartSize = ItemStartSize + tempData15.Length + 1;
 
-                byte[] tempData16 = EncryData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
+                byte[] tempData16 = DecryptedData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
                 indexInfo.EnUnit = Encoding.UTF8.GetString(tempData16);
                 ItemStartSize = ItemStartSize + tempData16.Length + 1;
 
-                byte[] tempData17 = EncryData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
+                byte[] tempData17 = DecryptedData.Skip(ItemStartSize).TakeWhile((value, index) => value != 0).ToArray();
                 indexInfo.LastValue = Encoding.UTF8.GetString(tempData17);
                 ItemStartSize = ItemStartSize + tempData17.Length + 1;
 
@@ -147,82 +147,82 @@ namespace EvbeZo.Packets.Abroad
             this.DCCategoryInfoList = DCCategoryInfoList;
             this.DCIndexInfoList = DCIndexInfoList;
             this.ParentId = ParentId;
-            int SiteCount = DCCategoryInfoList == null ? 0 : DCCategoryInfoList.Count;
-            int SiteCount99 = DCIndexInfoList == null ? 0 : DCIndexInfoList.Count;
+            int categoryInfoCount = DCCategoryInfoList == null ? 0 : DCCategoryInfoList.Count;
+            int indexInfoCount = DCIndexInfoList == null ? 0 : DCIndexInfoList.Count;
 
             List<byte> lst = new List<byte>();
             lst.Add((byte)ResultCode);
 
             lst.AddRange(BitConverter.GetBytes(ParentId));
 
-            lst.AddRange(BitConverter.GetBytes(SiteCount));
-            if (SiteCount > 0)
+            lst.AddRange(BitConverter.GetBytes(categoryInfoCount));
+            if (categoryInfoCount > 0)
             {
-                foreach (DCCategoryInfo SignleSiteInfo in DCCategoryInfoList)
+                foreach (DCCategoryInfo categoryInfo in DCCategoryInfoList)
                 {
-                    lst.AddRange(BitConverter.GetBytes(SignleSiteInfo.IsLastNode));
+                    lst.AddRange(BitConverter.GetBytes(categoryInfo.IsLastNode));
 
-                    lst.AddRange(BitConverter.GetBytes(SignleSiteInfo.Id));
+                    lst.AddRange(BitConverter.GetBytes(categoryInfo.Id));
 
-                    lst.AddRange(BitConverter.GetBytes(SignleSiteInfo.Priority));
+                    lst.AddRange(BitConverter.GetBytes(categoryInfo.Priority));
 
-                    lst.AddRange(Encoding.UTF8.GetBytes(SignleSiteInfo.EnDescription ?? ""));
+                    lst.AddRange(Encoding.UTF8.GetBytes(categoryInfo.EnDescription ?? ""));
                     lst.Add(0x00);
 
-                    lst.AddRange(Encoding.UTF8.GetBytes(SignleSiteInfo.EnName ?? ""));
+                    lst.AddRange(Encoding.UTF8.GetBytes(categoryInfo.EnName ?? ""));
                     lst.Add(0x00);
 
-                    lst.AddRange(Encoding.UTF8.GetBytes(SignleSiteInfo.EnShowName ?? ""));
+                    lst.AddRange(Encoding.UTF8.GetBytes(categoryInfo.EnShowName ?? ""));
                     lst.Add(0x00);
                 }
             }
 
-            lst.AddRange(BitConverter.GetBytes(SiteCount99));
-            if (SiteCount99 > 0)
+            lst.AddRange(BitConverter.GetBytes(indexInfoCount));
+            if (indexInfoCount > 0)
             {
-                foreach (DCNewIndexInfo inDexSingleInfo in DCIndexInfoList)
+                foreach (DCNewIndexInfo indexInfo in DCIndexInfoList)
                 {
-                    lst.AddRange(BitConverter.GetBytes(inDexSingleInfo.RelatedInfo));
+                    lst.AddRange(BitConverter.GetBytes(indexInfo.RelatedInfo));
 
-                    lst.AddRange(BitConverter.GetBytes(inDexSingleInfo.RelatedReport));
+                    lst.AddRange(BitConverter.GetBytes(indexInfo.RelatedReport));
 
-                    lst.AddRange(BitConverter.GetBytes(inDexSingleInfo.DataType));
+                    lst.AddRange(BitConverter.GetBytes(indexInfo.DataType));
 
-                    lst.AddRange(BitConverter.GetBytes(inDexSingleInfo.UpdateStatus));
+                    lst.AddRange(BitConverter.GetBytes(indexInfo.UpdateStatus));
 
-                    lst.AddRange(BitConverter.GetBytes(inDexSingleInfo.ReleaseCycle));
+                    lst.AddRange(BitConverter.GetBytes(indexInfo.ReleaseCycle));
 
-                    lst.AddRange(Encoding.UTF8.GetBytes(inDexSingleInfo.EnDescription ?? ""));
+                    lst.AddRange(Encoding.UTF8.GetBytes(indexInfo.EnDescription ?? ""));
                     lst.Add(0x00);
 
-                    lst.AddRange(Encoding.UTF8.GetBytes(inDexSingleInfo.IndexCode ?? ""));
+                    lst.AddRange(Encoding.UTF8.GetBytes(indexInfo.IndexCode ?? ""));
                     lst.Add(0x00);
 
-                    lst.AddRange(Encoding.UTF8.GetBytes(inDexSingleInfo.EnKeywords ?? ""));
+                    lst.AddRange(Encoding.UTF8.GetBytes(indexInfo.EnKeywords ?? ""));
                     lst.Add(0x00);
 
-                    lst.AddRange(Encoding.UTF8.GetBytes(inDexSingleInfo.EnName ?? ""));
+                    lst.AddRange(Encoding.UTF8.GetBytes(indexInfo.EnName ?? ""));
                     lst.Add(0x00);
 
-                    lst.AddRange(Encoding.UTF8.GetBytes(inDexSingleInfo.EnShowName ?? ""));
+                    lst.AddRange(Encoding.UTF8.GetBytes(indexInfo.EnShowName ?? ""));
                     lst.Add(0x00);
 
-                    lst.AddRange(Encoding.UTF8.GetBytes(inDexSingleInfo.EnSourceName ?? ""));
+                    lst.AddRange(Encoding.UTF8.GetBytes(indexInfo.EnSourceName ?? ""));
                     lst.Add(0x00);
 
-                    lst.AddRange(Encoding.UTF8.GetBytes(inDexSingleInfo.EnUpdateDesc ?? ""));
+                    lst.AddRange(Encoding.UTF8.GetBytes(indexInfo.EnUpdateDesc ?? ""));
                     lst.Add(0x00);
 
-                    lst.AddRange(Encoding.UTF8.GetBytes(inDexSingleInfo.DataStartDate ?? ""));
+                    lst.AddRange(Encoding.UTF8.GetBytes(indexInfo.DataStartDate ?? ""));
                     lst.Add(0x00);
 
-                    lst.AddRange(Encoding.UTF8.GetBytes(inDexSingleInfo.DataEndDate ?? ""));
+                    lst.AddRange(Encoding.UTF8.GetBytes(indexInfo.DataEndDate ?? ""));
                     lst.Add(0x00);
 
-                    lst.AddRange(Encoding.UTF8.GetBytes(inDexSingleInfo.EnUnit ?? ""));
+                    lst.AddRange(Encoding.UTF8.GetBytes(indexInfo.EnUnit ?? ""));
                     lst.Add(0x00);
 
-                    lst.AddRange(Encoding.UTF8.GetBytes(inDexSingleInfo.LastValue ?? ""));
+                    lst.AddRange(Encoding.UTF8.GetBytes(indexInfo.LastValue ?? ""));
                     lst.Add(0x00);
                 }
             }
