@@ -43,8 +43,8 @@ namespace Protocol.Caches
         public static CustomsDicModel GetCustomsScode()
         {
             ResultModel<CustomsDicModel> result = null;
-            CustomsScodeManager customsCountryManager = new CustomsScodeManager();
-            customsCountryManager.Excute(null, s => result = s as ResultModel<CustomsDicModel>);
+            CustomsScodeManager customsScodeManager = new CustomsScodeManager();
+            customsScodeManager.Excute(null, s => result = s as ResultModel<CustomsDicModel>);
 
             if (result.IsSucceed)
             {
@@ -84,12 +84,12 @@ namespace Protocol.Caches
         public static CustomsDicModel GetCustomsBase()
         {
             CustomsDicModel result = null;
-            ResultModel<CustomsDicModel> breserver = null;
-            CustomsBaseManager CustomsBaseManager = new CustomsBaseManager();
-            CustomsBaseManager.Excute(null, s => breserver = s as ResultModel<CustomsDicModel>);
-            if (breserver.IsSucceed)
+            ResultModel<CustomsDicModel> resultModel = null;
+            CustomsBaseManager customsBaseManager = new CustomsBaseManager();
+            customsBaseManager.Excute(null, s => resultModel = s as ResultModel<CustomsDicModel>);
+            if (resultModel.IsSucceed)
             {
-                result = breserver.Content;
+                result = resultModel.Content;
 
                 // Each list gets a placeholder first item with an empty code, so a selector can
                 // start with no choice made; null lists are created so the insert cannot fail.
@@ -117,7 +117,7 @@ namespace Protocol.Caches
                     result.listDCProvince.ForEach(m => m.ProvinceCode = m.ProvinceCode.Substring(0, 2));
                     // Distinct keeps the first item of each prefix, so which name survives depends
                     // on server order.
-                    result.listDCProvince = result.listDCProvince.Distinct(new Comparint()).ToList();
+                    result.listDCProvince = result.listDCProvince.Distinct(new ProvinceComparer()).ToList();
                 }
                 result.listDCProvince.Insert(0, new DCProvince() { ProvinceCode = "", ProvinceName = "请选择" });
 
@@ -193,10 +193,8 @@ namespace Protocol.Caches
                 //格式化参数
                 if (dcCustomsDataList != null && dcCustomsDataList.Count > 0)
                 {
-                    foreach (DCCustomsData dcCustomsData in dcCustomsDataList)
+                    foreach (DCCustomsData item in dcCustomsDataList)
                     {
-                        DCCustomsData item = dcCustomsData;
-
                         // Rows already holding a percentage or "--" are left as they are; Num
                         // being null would throw here.
                         if (item.Num.Contains('%') || item.Num == "--")
@@ -250,9 +248,8 @@ namespace Protocol.Caches
                     // the commodity codes.
                     if (dcCustomsParameter.SearcheGroup == SearchCustomsGroup.CountryCode)
                     {
-                        foreach (DCCustomsData dcCustomsData in dcCustomsDataList)
+                        foreach (DCCustomsData item in dcCustomsDataList)
                         {
-                            DCCustomsData item = dcCustomsData;
                             if (item.FieldCode == null)
                             {
                                 continue;
@@ -339,7 +336,7 @@ namespace Protocol.Caches
     /// <summary>
     /// 去重类
     /// </summary>
-    public class Comparint : IEqualityComparer<DCProvince>
+    public class ProvinceComparer : IEqualityComparer<DCProvince>
     {
         /// <summary>
         /// Two nulls never compare equal, so null entries are not merged.

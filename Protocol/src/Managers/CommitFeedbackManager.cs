@@ -29,17 +29,17 @@ namespace Protocol.Managers
             ResultModel resultModel = new ResultModel() { IsSucceed = false };
             DCPacket packet = new DCPacketCommitFeedbackRequest(DCLanguage.Chinese, CachesClass.LoginInfo.UserType, CachesClass.LoginInfo.UserId,
                 type,subType,loc,everyTime,suggestTopic,content,listStr);
-            byte[] requestBytes = null;
+            byte[] responseBytes = null;
             //发送请求并接受数据
-            requestBytes = RequestAgentManager.Request(packet);
+            responseBytes = RequestAgentManager.Request(packet);
 
-            if (requestBytes == null || requestBytes.Length == 0)
+            if (responseBytes == null || responseBytes.Length == 0)
             {
                 resultModel.Message = "操作失败, 网络无响应!";
                 return resultModel;
             }
 
-            DCPacketCommitFeedbackResponse response = new DCPacketCommitFeedbackResponse(requestBytes);
+            DCPacketCommitFeedbackResponse response = new DCPacketCommitFeedbackResponse(responseBytes);
             if (response.ResultCode == Communication.Protocol.DCResultCode.OperationSucceed)
             {
                 resultModel.IsSucceed = true;
@@ -57,18 +57,18 @@ namespace Protocol.Managers
         {
             ResultModel<string> resultModel = new ResultModel<string>() { IsSucceed = false };
             DCPacket packet = new DCPacketUploadFeedbackImgRequest(DCLanguage.Chinese, ImageBytes,Extension);
-            byte[] requestBytes = null;
+            byte[] responseBytes = null;
             //发送请求并接受数据
-            requestBytes = RequestAgentManager.Request(packet);
+            responseBytes = RequestAgentManager.Request(packet);
 
-            if (requestBytes == null || requestBytes.Length == 0)
+            if (responseBytes == null || responseBytes.Length == 0)
             {
                 resultModel.Message = "操作失败, 网络无响应!";
                 if (exec != null) exec(resultModel);
             }
             else
             {
-                DCPacketUploadFeedbackImgResponse response = new DCPacketUploadFeedbackImgResponse(requestBytes);
+                DCPacketUploadFeedbackImgResponse response = new DCPacketUploadFeedbackImgResponse(responseBytes);
                 if (response.ResultCode == DCResultCode.OperationSucceed)
                 {
                     resultModel.IsSucceed = true;

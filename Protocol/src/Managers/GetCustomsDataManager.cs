@@ -23,7 +23,7 @@ namespace Protocol.Managers
             }
             else if (parameters[0].ToString().Equals("Data"))
             {
-                var resultmodel = ExxcuteCustomsDate();
+                var resultmodel = ExecuteCustomsDate();
                 exec.Invoke(resultmodel);
             }
             else if (parameters[0] is DCCustomsParameter)
@@ -104,7 +104,7 @@ namespace Protocol.Managers
         /// 用户权限
         /// </summary>
         /// <returns></returns>
-        private ResultModel<CustomsDateModel> ExxcuteCustomsDate()
+        private ResultModel<CustomsDateModel> ExecuteCustomsDate()
         {
             ResultModel<CustomsDateModel> result = new  ResultModel<CustomsDateModel>() { IsSucceed = false };
 

@@ -40,14 +40,14 @@ namespace Protocol.Managers
                 result.IsSucceed = true;
                 // The paging fields are copied from the reply so the caller can request other
                 // pages.
-                SearchNewProtocolModel laod = new SearchNewProtocolModel();
-                laod.CurrentPage = searchRespon.Page;
-                laod.PageSize = searchRespon.Size;
-                laod.TotalPage = searchRespon.Pages;
-                laod.TotalCount = searchRespon.TotalRows;
-                laod.DataItems = searchRespon.DCNewIndexInfoList;
+                SearchNewProtocolModel model = new SearchNewProtocolModel();
+                model.CurrentPage = searchRespon.Page;
+                model.PageSize = searchRespon.Size;
+                model.TotalPage = searchRespon.Pages;
+                model.TotalCount = searchRespon.TotalRows;
+                model.DataItems = searchRespon.DCNewIndexInfoList;
 
-                result.Content = laod;
+                result.Content = model;
             }
             if (exec != null)
                 exec(result);
