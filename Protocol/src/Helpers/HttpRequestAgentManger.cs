@@ -21,19 +21,17 @@ namespace Protocol.Helpers
         {
             try
             {
-                byte[] PacketType = PacketData;
-
                 List<byte> RetData = new List<byte>();
 
                 var request = (HttpWebRequest)WebRequest.Create(Consts.HttpServerIp);
                 request.Method = "POST";
                 request.ContentType = "application/x-www-form-urlencoded";
-                request.ContentLength = PacketType.Length;
+                request.ContentLength = PacketData.Length;
                 request.Timeout = TimeOut;
 
                 using (var stream = request.GetRequestStream())
                 {
-                    stream.Write(PacketType, 0, PacketType.Length);
+                    stream.Write(PacketData, 0, PacketData.Length);
                 }
 
                 using (var response = (HttpWebResponse)request.GetResponse())
@@ -55,9 +53,7 @@ namespace Protocol.Helpers
                     }   
                 }
 
-                PacketData = RetData.ToArray();
-
-                return PacketData;
+                return RetData.ToArray();
             }
             catch
             {

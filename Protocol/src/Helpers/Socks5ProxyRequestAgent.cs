@@ -132,13 +132,11 @@ namespace Protocol.Helpers
                 // instances. This also guards the shared ProgressDisplay field.
                 lock (_syncroot)
                 {
-                    var packet = Packet;
-
                     this.ProgressDisplay = ProgressDisplay;
 
                     // Add throws if the same identifier is already registered. Nothing in this
                     // method removes the entry, so reusing an identifier fails on the second call.
-                    lock (ResetEvents) ResetEvents.Add(packet.Identifer, new ManualResetEvent(false));
+                    lock (ResetEvents) ResetEvents.Add(Packet.Identifer, new ManualResetEvent(false));
                     //思想：1.先结合用户名，密码与代理服务器建立通讯
                     //      2.再将请求的IP与Port送到代理服务器
                     //      3.将要发送的信息转发到代理服务器
@@ -245,19 +243,19 @@ namespace Protocol.Helpers
 
 
                         // Names longer than 255 bytes wrap when cast.
-                        var UsernameIndexBytes = System.Text.Encoding.Default.GetBytes(username);
-                        auth_bytes[pos++] = (byte)UsernameIndexBytes.Length;     //用户名长度
+                        var fieldBytes = System.Text.Encoding.Default.GetBytes(username);
+                        auth_bytes[pos++] = (byte)fieldBytes.Length;     //用户名长度
 
-                        UsernameIndexBytes.CopyTo(auth_bytes, pos);
-                        pos += (ushort)UsernameIndexBytes.Length;
+                        fieldBytes.CopyTo(auth_bytes, pos);
+                        pos += fieldBytes.Length;
 
 
 
-                        UsernameIndexBytes = System.Text.Encoding.Default.GetBytes(password);
-                        auth_bytes[pos++] = (byte)UsernameIndexBytes.Length;//密码的长度
+                        fieldBytes = System.Text.Encoding.Default.GetBytes(password);
+                        auth_bytes[pos++] = (byte)fieldBytes.Length;//密码的长度
 
-                        UsernameIndexBytes.CopyTo(auth_bytes, pos);
-                        pos += (ushort)UsernameIndexBytes.Length;
+                        fieldBytes.CopyTo(auth_bytes, pos);
+                        pos += fieldBytes.Length;
 
 
                         this.client.Send(auth_bytes.Take(pos).ToArray());
@@ -329,7 +327,7 @@ namespace Protocol.Helpers
 
                                     ipaddressbytes.CopyTo(auth_bytes, pos);
 
-                                    pos += (ushort)ipaddressbytes.Length;
+                                    pos += ipaddressbytes.Length;
 
                                     break;
                                 }
@@ -341,7 +339,7 @@ namespace Protocol.Helpers
 
                                     ipaddressbytes.CopyTo(auth_bytes, pos);
 
-                                    pos += (ushort)ipaddressbytes.Length;//DST.ADDR目的主机的Socks 的Address
+                                    pos += ipaddressbytes.Length;//DST.ADDR目的主机的Socks 的Address
 
                                     break;
                                 }
@@ -353,11 +351,11 @@ namespace Protocol.Helpers
                         // Convert.ToByte throws OverflowException for names over 255 characters.
                         auth_bytes[pos++] = Convert.ToByte(_destAddress.Length);
 
-                        var UsernameIndexBytes = System.Text.Encoding.Default.GetBytes(_destAddress);//DST.ADDR目的主机的Socks 的Address
+                        var fieldBytes = System.Text.Encoding.Default.GetBytes(_destAddress);//DST.ADDR目的主机的Socks 的Address
 
-                        UsernameIndexBytes.CopyTo(auth_bytes, pos);
+                        fieldBytes.CopyTo(auth_bytes, pos);
 
-                        pos += (ushort)UsernameIndexBytes.Length;
+                        pos += fieldBytes.Length;
                     }
 
                     //2.2 port目的主机端口
@@ -366,7 +364,7 @@ namespace Protocol.Helpers
 
                     // Two bytes, high byte first.
                     for (int i = 1; i >= 0; i--)
-                        auth_bytes[pos++] = (byte)portarray[i];
+                        auth_bytes[pos++] = portarray[i];
 
                     this.client.Send(auth_bytes.Take(pos).ToArray());
 
@@ -374,16 +372,16 @@ namespace Protocol.Helpers
                     if (result == false) { return null; }
 
 
-                    this.client.Send(packet.ToBinary());
+                    this.client.Send(Packet.ToBinary());
 
-                    result = this.ResetEvents[packet.Identifer].WaitOne(TimeoutMilliseconds);
+                    result = this.ResetEvents[Packet.Identifer].WaitOne(TimeoutMilliseconds);
                     if (result == false) { return null; }
 
                     // The reassembled frames are removed once read, so a second read for the same
                     // identifier gets nothing.
-                    var packetData = HighLevelCache.GetPacketData(packet.Identifer);
+                    var packetData = HighLevelCache.GetPacketData(Packet.Identifer);
 
-                    HighLevelCache.Remove(packet.Identifer);
+                    HighLevelCache.Remove(Packet.Identifer);
 
 
                     if (packetData == null)
@@ -392,7 +390,7 @@ namespace Protocol.Helpers
                     }
                     else
                     {
-                        return new DCPacket(packet.Command, packet.Identifer, packetData.ToArray());
+                        return new DCPacket(Packet.Command, Packet.Identifer, packetData.ToArray());
                     }
                 }
             }

@@ -17,8 +17,6 @@ namespace Protocol.Helpers
         {
             try
             {
-                var dedatas = PacketData;
-
                 List<byte> list = new List<byte>();
                 string address;
                 try
@@ -39,7 +37,7 @@ namespace Protocol.Helpers
                 HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(address);
                 request.Method = "POST";
                 request.ContentType = "application/x-www-form-urlencoded";
-                request.ContentLength = dedatas.Length;
+                request.ContentLength = PacketData.Length;
                 // The timeout is in milliseconds and covers getting the response, not the reading
                 // of the body stream.
                 request.Timeout = TimeOut;
@@ -47,7 +45,7 @@ namespace Protocol.Helpers
                 request.Proxy = WebRequest.GetSystemWebProxy();
                 using (var stream = request.GetRequestStream())
                 {
-                    stream.Write(dedatas, 0, dedatas.Length);
+                    stream.Write(PacketData, 0, PacketData.Length);
                 }
 
                 using (var response = (HttpWebResponse)request.GetResponse())

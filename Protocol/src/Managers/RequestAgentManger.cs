@@ -95,25 +95,23 @@ namespace Protocol.Managers
                 // ProgressDisplay field is never swapped mid-request.
                 lock (_syncroot)
                 {
-                    DCPacket myPacket = Packet;
-
                     this.ProgressDisplay = ProgressDisplay;
                     // Dictionary.Add throws if an identifier is reused while its entry is still
                     // present, and entries are never removed here.
-                    lock (ResetEvents) ResetEvents.Add(myPacket.Identifer, new ManualResetEvent(false));
+                    lock (ResetEvents) ResetEvents.Add(Packet.Identifer, new ManualResetEvent(false));
                     log.Debug("Tcp Begin to send message. ");
-                    client.Send(myPacket.ToBinary());
+                    client.Send(Packet.ToBinary());
 
                     // On timeout, null is returned and the frames already received stay in the
                     // cache.
-                    bool signaled = ResetEvents[myPacket.Identifer].WaitOne(TimeoutMilliseconds);
+                    bool signaled = ResetEvents[Packet.Identifer].WaitOne(TimeoutMilliseconds);
                     if (!signaled)
                     {
                         log.Error("Tcp Communication timeout.");
                         return null;
                     }
-                    List<byte> packetData = HighLevelCache.GetPacketData(myPacket.Identifer);
-                    HighLevelCache.Remove(myPacket.Identifer);
+                    List<byte> packetData = HighLevelCache.GetPacketData(Packet.Identifer);
+                    HighLevelCache.Remove(Packet.Identifer);
                     if (packetData == null)
                     {
                         log.Error("Tcp Get datas length error.");
@@ -123,7 +121,7 @@ namespace Protocol.Managers
 
                     // The response reuses the request's command and identifier, wrapped around the
                     // reassembled payload.
-                    DCPacket resultPacket = new DCPacket(myPacket.Command, myPacket.Identifer, packetData.ToArray());
+                    DCPacket resultPacket = new DCPacket(Packet.Command, Packet.Identifer, packetData.ToArray());
 
                     return resultPacket;
                 }
