@@ -61,7 +61,7 @@ namespace Communication.Packets.Abroad
             int Pos = 1;
 
             byte[] arrValueBytes;
-            int DataCount = (int)BitConverter.ToInt32(DecryptData, Pos);
+            int DataCount = BitConverter.ToInt32(DecryptData, Pos);
             Pos += 4;
 
             for (int i = 0; i < DataCount; i++)

@@ -94,15 +94,15 @@ namespace Communication.Packets.Base
                 Body.Clear();
                 Body.AddRange(SourceFrame);
                 //取得数据区长度
-                DataLen = (int)BitConverter.ToInt32(SourceFrame, 1);
+                DataLen = BitConverter.ToInt32(SourceFrame, 1);
                 //取得Identifer
-                Identifer = (uint)BitConverter.ToUInt32(SourceFrame, 10);
+                Identifer = BitConverter.ToUInt32(SourceFrame, 10);
                 //取得协议命令码
                 this.Command = (DCProtocolCommand)SourceFrame[14];
                 //取得协议帧个数
-                this.FrameCount = (UInt16)BitConverter.ToUInt16(SourceFrame, 15);
+                this.FrameCount = BitConverter.ToUInt16(SourceFrame, 15);
                 //取得协议帧序号
-                this.FrameSeq = (UInt16)BitConverter.ToUInt16(SourceFrame, 17);
+                this.FrameSeq = BitConverter.ToUInt16(SourceFrame, 17);
 
                 UserID = BitConverter.ToUInt64(SourceFrame, 19);
                 UserType = (DCUserType)SourceFrame[27];
@@ -208,7 +208,7 @@ namespace Communication.Packets.Base
                 {
                     //验证帧的合法性
                     //验证帧起始符1、帧起始符2与帧结束符
-                    DataLen = (int)BitConverter.ToInt32(SourceFrame, k + sizeof(Byte));
+                    DataLen = BitConverter.ToInt32(SourceFrame, k + sizeof(Byte));
 
 
                     if (SourceFrame.Length < k + sizeof(Byte) + sizeof(int) + sizeof(int) + sizeof(Byte) + sizeof(uint) + sizeof(Byte) + sizeof(ushort) + sizeof(ushort) + sizeof(ulong) + sizeof(Byte) + DataLen + sizeof(Byte) + sizeof(Byte))
