@@ -12,12 +12,12 @@ namespace Communication.Protocol
     {
         public void Start(TCPConnection Connection, DCPacket Packet)
         {
-            Thread r_t = new Thread(TransferFileMultiFrame);
-            r_t.Name = "TCP_REPLY";
+            Thread thread = new Thread(TransferFileMultiFrame);
+            thread.Name = "TCP_REPLY";
             List<object> parameters = new List<object>();
             parameters.Add(Packet);
             parameters.Add(Connection);
-            r_t.Start(parameters);
+            thread.Start(parameters);
         }
 
         public void TransferFileMultiFrame(object Parameters)
@@ -43,8 +43,8 @@ namespace Communication.Protocol
                     {
                         break;
                     }
-                    DCPacket _mf = new DCPacket(Packet.Identifer, Packet.Command, PACK_COUNT, PACK_INDEX++, _fileContent);
-                    Connection.Send(_mf.ToBinary());
+                    DCPacket sendPacket = new DCPacket(Packet.Identifer, Packet.Command, PACK_COUNT, PACK_INDEX++, _fileContent);
+                    Connection.Send(sendPacket.ToBinary());
                 }
                 Debug.Print("结束：" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:fff"));
             }

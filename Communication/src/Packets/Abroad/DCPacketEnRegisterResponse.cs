@@ -113,32 +113,32 @@ namespace Communication.Packets.Abroad
             index += 4;
             for (int i = 0; i < Count; i++)
             {
-                ProtocolUserRights UserRigth = new ProtocolUserRights();
+                ProtocolUserRights UserRight = new ProtocolUserRights();
                 //名称
                 Value = _Data.Skip(index).TakeWhile(value => value != 0).ToArray();
-                UserRigth.Name = Encoding.UTF8.GetString(Value);
+                UserRight.Name = Encoding.UTF8.GetString(Value);
                 index += Value.Length + 1;
                 //模块ID
                 Value = _Data.Skip(index).TakeWhile(value => value != 0).ToArray();
-                UserRigth.ModuleId = Encoding.UTF8.GetString(Value);
+                UserRight.ModuleId = Encoding.UTF8.GetString(Value);
                 index += Value.Length + 1;
                 //分类ID
-                UserRigth.DCCategoryId = BitConverter.ToUInt64(_Data, index);
+                UserRight.DCCategoryId = BitConverter.ToUInt64(_Data, index);
                 index += 8;
                 //状态
                 Value = _Data.Skip(index).Take(1).ToArray();
-                UserRigth.Status = (ProtocolUserRights.UserRightsStatus)Value[0];
+                UserRight.Status = (ProtocolUserRights.UserRightsStatus)Value[0];
                 index ++;
                 //申请时间
-                UserRigth.ApplyTime = BitConverter.ToUInt64(_Data, index);
+                UserRight.ApplyTime = BitConverter.ToUInt64(_Data, index);
                 index += 8;
                 //到期时间
-                UserRigth.ExpiryTime = BitConverter.ToUInt64(_Data, index);
+                UserRight.ExpiryTime = BitConverter.ToUInt64(_Data, index);
                 index += 8;
                 //开通时间
-                UserRigth.OpenTime = BitConverter.ToUInt64(_Data, index);
+                UserRight.OpenTime = BitConverter.ToUInt64(_Data, index);
                 index += 8;
-                UserRights.Add(UserRigth);
+                UserRights.Add(UserRight);
             }
 
         }

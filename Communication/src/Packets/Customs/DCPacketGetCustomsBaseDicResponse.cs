@@ -31,19 +31,19 @@ namespace Communication.Packets.Customs
 
         public DCPacketGetCustomsBaseDicResponse(List<DCCountry> listDCCountry, List<DCCustoms> listDCCustoms, List<DCProvince> listDCProvince, List<DCTrade> listDCTrade)
         {
-            List<byte> ls189_1 = new List<byte>();
+            List<byte> list = new List<byte>();
 
-            ls189_1.AddRange(Encoding.UTF8.GetBytes(JsonHelper.ToJson(listDCCountry)));
-            ls189_1.Add(0);
-            ls189_1.AddRange(Encoding.UTF8.GetBytes(JsonHelper.ToJson(listDCCustoms)));
-            ls189_1.Add(0);
-            ls189_1.AddRange(Encoding.UTF8.GetBytes(JsonHelper.ToJson(listDCProvince)));
-            ls189_1.Add(0);
-            ls189_1.AddRange(Encoding.UTF8.GetBytes(JsonHelper.ToJson(listDCTrade)));
+            list.AddRange(Encoding.UTF8.GetBytes(JsonHelper.ToJson(listDCCountry)));
+            list.Add(0);
+            list.AddRange(Encoding.UTF8.GetBytes(JsonHelper.ToJson(listDCCustoms)));
+            list.Add(0);
+            list.AddRange(Encoding.UTF8.GetBytes(JsonHelper.ToJson(listDCProvince)));
+            list.Add(0);
+            list.AddRange(Encoding.UTF8.GetBytes(JsonHelper.ToJson(listDCTrade)));
 
-            byte[] aData189 = CompressionUtil.Compress(ls189_1.ToArray());
+            byte[] compressed = CompressionUtil.Compress(list.ToArray());
 
-            byte[] encrypted = DESUtil.Encrypt(aData189, _EncryptKey);
+            byte[] encrypted = DESUtil.Encrypt(compressed, _EncryptKey);
 
             Init(DCPacket.GetIdentifer(), DCProtocolCommand.GetCustomsBaseDic, 1, 0, encrypted);
         }

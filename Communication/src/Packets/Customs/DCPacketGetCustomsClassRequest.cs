@@ -22,13 +22,13 @@ namespace Communication.Packets.Customs
         /// <param name="Language">语言</param>
         public DCPacketGetCustomsClassRequest(DCLanguage Language)
         {
-            List<byte> ls189_1 = new List<byte>();
+            List<byte> list = new List<byte>();
 
-            ls189_1.Add((byte)Language);
+            list.Add((byte)Language);
 
-            byte[] aData189 = DESUtil.Encrypt(ls189_1.ToArray(), _EncryptKey);
+            byte[] encrypted = DESUtil.Encrypt(list.ToArray(), _EncryptKey);
 
-            Init(DCPacket.GetIdentifer(), DCProtocolCommand.GetCustomsClass, 1, 0, aData189);
+            Init(DCPacket.GetIdentifer(), DCProtocolCommand.GetCustomsClass, 1, 0, encrypted);
         }
 
         /// <summary>

@@ -28,13 +28,13 @@ namespace Communication.Packets.Customs
         /// <param name="dicDCBreedClass">品种类别字典</param>
         public DCPacketGetCustomsClassResponse(Dictionary<string, List<DCBreed>> dicDCBreedClass)
         {
-            List<byte> ls189_1 = new List<byte>();
+            List<byte> list = new List<byte>();
             
-            ls189_1.AddRange(Encoding.UTF8.GetBytes(JsonHelper.ToJson(dicDCBreedClass)));
+            list.AddRange(Encoding.UTF8.GetBytes(JsonHelper.ToJson(dicDCBreedClass)));
 
-            byte[] aData189 = CompressionUtil.Compress(ls189_1.ToArray());
+            byte[] compressed = CompressionUtil.Compress(list.ToArray());
 
-            byte[] encrypted = DESUtil.Encrypt(aData189, _EncryptKey);
+            byte[] encrypted = DESUtil.Encrypt(compressed, _EncryptKey);
 
             Init(DCPacket.GetIdentifer(), DCProtocolCommand.GetCustomsClass, 1, 0, encrypted);
         }

@@ -23,12 +23,12 @@ namespace Communication.Packets.Customs
         /// <param name="Language">语言</param>
         public DCPacketGetCustomsDicRequest(DCLanguage Language, DCUserType userType, UInt64 userId)
         {
-            List<byte> ls189_1 = new List<byte>();
-            ls189_1.Add((byte)Language);
+            List<byte> list = new List<byte>();
+            list.Add((byte)Language);
 
-            byte[] aData189 = DESUtil.Encrypt(ls189_1.ToArray(), _EncryptKey);
+            byte[] encrypted = DESUtil.Encrypt(list.ToArray(), _EncryptKey);
 
-            Init(DCPacket.GetIdentifer(), DCProtocolCommand.GetCustomsDic, 1, 0, aData189);
+            Init(DCPacket.GetIdentifer(), DCProtocolCommand.GetCustomsDic, 1, 0, encrypted);
         }
 
         /// <summary>

@@ -51,9 +51,9 @@ namespace Communication.Packets.Data
             int index = 1;
             this.ARGBColor = BitConverter.ToUInt32(decryptedData, index);
             index += 4;
-            var rataByte = decryptedData.Skip(index).TakeWhile(o => o != 0).ToArray();
-            index += rataByte.Length + 1;
-            this.MainTitle = Encoding.UTF8.GetString(rataByte);
+            var titleByte = decryptedData.Skip(index).TakeWhile(o => o != 0).ToArray();
+            index += titleByte.Length + 1;
+            this.MainTitle = Encoding.UTF8.GetString(titleByte);
             byte Num = decryptedData[index];
             index++;
 
@@ -71,22 +71,22 @@ namespace Communication.Packets.Data
                 index += 4;
 
 
-                rataByte = decryptedData.Skip(index).TakeWhile(o => o != 0).ToArray();
-                index += rataByte.Length + 1;
-                info.Title = Encoding.UTF8.GetString(rataByte);
+                titleByte = decryptedData.Skip(index).TakeWhile(o => o != 0).ToArray();
+                index += titleByte.Length + 1;
+                info.Title = Encoding.UTF8.GetString(titleByte);
 
 
-                var CVBtye = decryptedData.Skip(index).TakeWhile(o => o != 0).ToArray();
-                index += CVBtye.Length + 1;
-                info.CurrentValue = Encoding.UTF8.GetString(CVBtye);
+                var CVByte = decryptedData.Skip(index).TakeWhile(o => o != 0).ToArray();
+                index += CVByte.Length + 1;
+                info.CurrentValue = Encoding.UTF8.GetString(CVByte);
 
-                var raiseBtye = decryptedData.Skip(index).TakeWhile(o => o != 0).ToArray();
-                index += raiseBtye.Length + 1;
-                info.Raisement = Encoding.UTF8.GetString(raiseBtye);
+                var raiseByte = decryptedData.Skip(index).TakeWhile(o => o != 0).ToArray();
+                index += raiseByte.Length + 1;
+                info.Raisement = Encoding.UTF8.GetString(raiseByte);
 
-                var valBtye = decryptedData.Skip(index).TakeWhile(o => o != 0).ToArray();
-                index += valBtye.Length + 1;
-                info.Ratio = Encoding.UTF8.GetString(valBtye);
+                var ratioByte = decryptedData.Skip(index).TakeWhile(o => o != 0).ToArray();
+                index += ratioByte.Length + 1;
+                info.Ratio = Encoding.UTF8.GetString(ratioByte);
 
                 BCList.Add(info);
             }

@@ -33,64 +33,64 @@ namespace Communication.Packets.Data
             var reallydata = DESUtil.Decrypt(this.Data.ToArray(), _EncryptKey);
             var binflate = CompressionUtil.Decompress(reallydata);
             this.ResultCode = (DCResultCode)binflate[0];
-            int menu = 1;
-            byte[] lBytes = binflate.Skip(menu).Take(4).ToArray();
+            int offset = 1;
+            byte[] lBytes = binflate.Skip(offset).Take(4).ToArray();
             int lCounts = BitConverter.ToInt32(lBytes, 0);
-            menu = menu + 4;
+            offset = offset + 4;
 
             for (int i = 0; i < lCounts; i++)
             {
                 DCDirectory tDirectory = new DCDirectory();
-                lBytes = binflate.Skip(menu).Take(8).ToArray();
+                lBytes = binflate.Skip(offset).Take(8).ToArray();
                 tDirectory.Id = BitConverter.ToInt64(lBytes, 0);
-                menu = menu + 8;
+                offset = offset + 8;
 
 
-                lBytes = binflate.Skip(menu).Take(8).ToArray();
+                lBytes = binflate.Skip(offset).Take(8).ToArray();
                 tDirectory.ParentId = BitConverter.ToInt64(lBytes, 0);
-                menu = menu + 8;
+                offset = offset + 8;
 
-                lBytes = binflate.Skip(menu).Take(4).ToArray();
+                lBytes = binflate.Skip(offset).Take(4).ToArray();
                 tDirectory.Priority = BitConverter.ToInt32(lBytes, 0);
-                menu = menu + 4;
+                offset = offset + 4;
 
-                lBytes = binflate.Skip(menu).Take(1).ToArray();
+                lBytes = binflate.Skip(offset).Take(1).ToArray();
                 tDirectory.Published = BitConverter.ToBoolean(lBytes, 0);
-                menu = menu + 1;
+                offset = offset + 1;
 
-                lBytes = binflate.Skip(menu).TakeWhile((value, index) => value != 0).ToArray().ToArray();
+                lBytes = binflate.Skip(offset).TakeWhile((value, index) => value != 0).ToArray();
                 tDirectory.Name = Encoding.UTF8.GetString(lBytes);
-                menu = menu + lBytes.Length + 1;
+                offset = offset + lBytes.Length + 1;
 
-                lBytes = binflate.Skip(menu).Take(4).ToArray();
+                lBytes = binflate.Skip(offset).Take(4).ToArray();
                 int lCategoryCounts = BitConverter.ToInt32(lBytes, 0);
-                menu = menu + 4;
+                offset = offset + 4;
 
                 tDirectory.CategoryInfoList = new List<DCCategoryInfo>();
                 for (int j = 0; j < lCategoryCounts; j++)
                 {
                     DCCategoryInfo info = new DCCategoryInfo();
 
-                    lBytes = binflate.Skip(menu).Take(8).ToArray();
+                    lBytes = binflate.Skip(offset).Take(8).ToArray();
                     info.Id = BitConverter.ToInt64(lBytes, 0);
-                    menu = menu + 8;
+                    offset = offset + 8;
 
-                    lBytes = binflate.Skip(menu).Take(4).ToArray();
+                    lBytes = binflate.Skip(offset).Take(4).ToArray();
                     info.Priority = BitConverter.ToInt32(lBytes, 0);
-                    menu = menu + 4;
+                    offset = offset + 4;
 
 
-                    lBytes = binflate.Skip(menu).TakeWhile((value, index) => value != 0).ToArray();
+                    lBytes = binflate.Skip(offset).TakeWhile((value, index) => value != 0).ToArray();
                     info.Description = Encoding.UTF8.GetString(lBytes);
-                    menu = menu + lBytes.Length + 1;
+                    offset = offset + lBytes.Length + 1;
 
-                    lBytes = binflate.Skip(menu).TakeWhile((value, index) => value != 0).ToArray();
+                    lBytes = binflate.Skip(offset).TakeWhile((value, index) => value != 0).ToArray();
                     info.Name = Encoding.UTF8.GetString(lBytes);
-                    menu = menu + lBytes.Length + 1;
+                    offset = offset + lBytes.Length + 1;
 
-                    lBytes = binflate.Skip(menu).TakeWhile((value, index) => value != 0).ToArray();
+                    lBytes = binflate.Skip(offset).TakeWhile((value, index) => value != 0).ToArray();
                     info.ShowName = Encoding.UTF8.GetString(lBytes);
-                    menu = menu + lBytes.Length + 1;
+                    offset = offset + lBytes.Length + 1;
 
                     tDirectory.CategoryInfoList.Add(info);
                 }

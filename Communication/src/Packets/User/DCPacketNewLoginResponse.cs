@@ -99,9 +99,9 @@ namespace Communication.Packets.User
 
             this.UserType = (DCUserType)buffer[Index];                //用户类型
             Index += 1;
-            byte[] a_UserType = buffer.Skip(Index).TakeWhile((value, i) => value != 0).ToArray();
-            this.CompanyName = Encoding.UTF8.GetString(a_UserType);     //公司名字
-            Index += a_UserType.Length + 1;
+            byte[] a_CompanyName = buffer.Skip(Index).TakeWhile((value, i) => value != 0).ToArray();
+            this.CompanyName = Encoding.UTF8.GetString(a_CompanyName);     //公司名字
+            Index += a_CompanyName.Length + 1;
             byte[] a_username = buffer.Skip(Index).TakeWhile((value, i) => value != 0).ToArray();
             this.UserName = Encoding.UTF8.GetString(a_username) ;       //登陆账号
             Index += a_username.Length + 1;
@@ -190,31 +190,31 @@ namespace Communication.Packets.User
             Index += 4;
             for(int i=0;i<Count;i++)
             {
-                Communication.DataModels.ProtocolUserRights oRigth = new Communication.DataModels.ProtocolUserRights();
+                Communication.DataModels.ProtocolUserRights oRight = new Communication.DataModels.ProtocolUserRights();
                 byte[] a_RightName = buffer.Skip(Index).TakeWhile((value, j) => value != 0).ToArray();
-                oRigth.Name = Encoding.UTF8.GetString(a_RightName);
+                oRight.Name = Encoding.UTF8.GetString(a_RightName);
                 Index += a_RightName.Length + 1;
 
                 byte[] a_ModuleId = buffer.Skip(Index).TakeWhile((value, j) => value != 0).ToArray();
-                oRigth.ModuleId = Encoding.UTF8.GetString(a_ModuleId);
+                oRight.ModuleId = Encoding.UTF8.GetString(a_ModuleId);
                 Index += a_ModuleId.Length + 1;
 
-                oRigth.DCCategoryId = BitConverter.ToUInt64(buffer, Index);
+                oRight.DCCategoryId = BitConverter.ToUInt64(buffer, Index);
                 Index += 8;
 
                 byte[] buffer_Status = buffer.Skip(Index).Take(1).ToArray();
-                oRigth.Status = (Communication.DataModels.ProtocolUserRights.UserRightsStatus)buffer_Status[0];
+                oRight.Status = (Communication.DataModels.ProtocolUserRights.UserRightsStatus)buffer_Status[0];
                 Index ++;
 
-                oRigth.ApplyTime = BitConverter.ToUInt64(buffer, Index);
+                oRight.ApplyTime = BitConverter.ToUInt64(buffer, Index);
                 Index += 8;
 
-                oRigth.ExpiryTime = BitConverter.ToUInt64(buffer, Index);
+                oRight.ExpiryTime = BitConverter.ToUInt64(buffer, Index);
                 Index += 8;
 
-                oRigth.OpenTime = BitConverter.ToUInt64(buffer, Index);
+                oRight.OpenTime = BitConverter.ToUInt64(buffer, Index);
                 Index += 8;
-                this.UserRights.Add(oRigth);
+                this.UserRights.Add(oRight);
             }
 
         }
